@@ -1,0 +1,12 @@
+/*
+ * Holds one highscore entry: a player name, score and level.
+ */
+using Ese.Persistence;
+using UnityEngine;
+
+public struct Highscore
+{
+    public string PlayerName;
+    public int Score;
+    public int Level;
+}

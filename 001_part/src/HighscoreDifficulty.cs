@@ -1,0 +1,9 @@
+/// <summary>
+/// Three difficulty levels, easy through hard, numbered zero to two.
+/// </summary>
+public enum HighscoreDifficulty
+{
+    easy,
+    medium,
+    hard
+}

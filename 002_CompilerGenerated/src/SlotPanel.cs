@@ -1,0 +1,105 @@
+using System;
+using System.Collections.Generic;
+using pumpkin.display;
+using pumpkin.events;
+using pumpkin.swf;
+using UnityEngine;
+
+[System.Serializable]
+public class SlotPanel : Panel {
+  protected List<DragableIcon> items;
+  protected List<DropSlot> slots;
+  
+  public SlotPanel() {
+    items = new List<DragableIcon>();
+    slots = new List<DropSlot>();
+  }
+  
+  public SlotPanel(string url) : base(url) {
+    items = new List<DragableIcon>();
+    slots = new List<DropSlot>();
+  }
+
+  protected override void onInternalInit() {
+    
+    for (int i = 1; i <= 64; ++i) {
+      DropSlot s = getWidgetByName("slot_" + i) as DropSlot;
+      
+      if (s != null) {
+        s.addEventListener(DragEvent.DROP, onSlotDrop);
+        slots.Add(s);
+      }
+    }
+    
+    base.onInternalInit();
+  }
+  
+  public override void onSlotDrop(CEvent e) {
+    var de = e as DragEvent;
+    var s = de.acceptedTarget as DropSlot;
+    var i = de.draggedSource as DragableIcon;
+    
+    i.x = s.x;
+    i.y = s.y;
+    
+    getContainer().addChild(i.getContainer());
+    
+    if (s.parent == this) {
+      int slotId = slots.IndexOf(s);
+      if (items.IndexOf(i) == -1) {
+        setItemIcon(slotId, i);
+      }
+    }
+  }
+  
+  public override void onExistingItemDrop(CEvent e) {
+    var de = e as DragEvent;
+    var s = de.acceptedTarget as DropSlot;
+    var i = de.draggedSource as DragableIcon;
+    
+    if (s.parent == this) {
+      OnItemIconMoved(i, -1, -1);
+    }else {
+      removeItemIcon(i);
+      OnItemIconRemoved(i);
+    }
+  }
+  
+  public override void setItemIcon(int slotId, DragableIcon icon) {
+    if (items.IndexOf(icon) != -1) {
+      return;
+    }
+
+    DropSlot s = slots[slotId];
+    
+    icon.x = s.x;
+    icon.y = s.y;
+
+    items.Add(icon);
+    
+    addWidget(icon);
+    
+    OnItemIconAdded(icon);
+  }
+  
+  public override void setItemIcon(int slotId, string uri, string label) {
+    DragableIcon icon = new DragableIcon(uri);
+    icon.label = label;
+    setItemIcon(slotId, icon);
+  }
+
+  public override void removeItemIcon(DragableIcon icon) {
+    items.Remove(icon);
+  }
+  
+  public override void OnItemIconRemoved(DragableIcon icon) {
+    
+  }
+
+  public override void OnItemIconAdded(DragableIcon icon) {
+    
+  }
+  
+  public override void OnItemIconMoved(DragableIcon icon, int fromSlotId, int toSlotId) {
+  }
+}
