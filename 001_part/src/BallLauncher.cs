@@ -42,7 +42,7 @@ public class BallLauncher : BaseGameplayObject
 		if (this.baseHelper.GetSettingsData() != null)
 		{
 			this.WhatKindOfPower = this.baseHelper.GetSettingsData().ControlScheme;
-			if (this.WhatKindOfPower == Powersource.PowerbyDragAndFree)
+			if (this.WhatKindOfPower == Powersource.PowerbyDragAndFreeMovement)
 			{
 				base.gameObject.AddComponent<PowerbyDragAndFreeMovement>();
 			}

@@ -258,7 +258,7 @@ public class GUIManager : BaseGameplayObject {
 		}
 	}
 	
-	public void SetNewGuiToGoTo(MenuSetType t_actualMenu, bool bBackwards)
+	public void SetNewGuiToGoTo(MenuSetType t_actualMenu, bool bBackwards = false)
 	{
 		if(actualMenu != t_actualMenu)	
 		{

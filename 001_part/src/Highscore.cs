@@ -1,7 +1,6 @@
 /*
  * Holds one highscore entry: a player name, score and level.
  */
-using Ese.Persistence;
 using UnityEngine;
 
 public struct Highscore

@@ -3,13 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System;
 
-public enum HighscoreSaveReturn
-{
-    success = 0,
-    error = 1,
-    blacklist = 2
-}
-
 public class HighscoreOnline : MonoBehaviour
 {
     public string url = "http://www.highscores.example/php/highscore.php";

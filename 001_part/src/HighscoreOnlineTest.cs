@@ -20,7 +20,7 @@ public class HighscoreOnlineTest : MonoBehaviour
 
     private void SaveReadyListener(HighscoreSaveReturn e)
     {
-        if (e == HighscoreSaveReturn.ok)
+        if (e == HighscoreSaveReturn.success)
         {
             Debug.Log("Save Highscore Successful.");
         }

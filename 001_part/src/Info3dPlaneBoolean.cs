@@ -50,7 +50,7 @@ public class Info3DPlaneBoolean : BaseGUIReaderObject
 
             if (infoToShow == InfoBooleanShowType.GoalAim
                 || infoToShow == InfoBooleanShowType.GoalScore
-                || infoToShow == InfoBooleanShowType.GoalTime
+                || infoToShow == InfoBooleanShowType.GoalTimelimit
                 || infoToShow == InfoBooleanShowType.SessionAim
                 || infoToShow == InfoBooleanShowType.SessionScore
                 || infoToShow == InfoBooleanShowType.SessionTime
@@ -77,7 +77,7 @@ public class Info3DPlaneBoolean : BaseGUIReaderObject
 				boolState = baseHelper.IsScoreConditionWonBySaveData(tQuest, tLevel);
 
             }
-            else if (infoToShow == InfoBooleanShowType.GoalTime)
+            else if (infoToShow == InfoBooleanShowType.GoalTimelimit)
             {
 				boolState = baseHelper.IsTimeConditionWonBySaveData(tQuest, tLevel);
 

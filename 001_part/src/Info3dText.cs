@@ -1,5 +1,4 @@
 using UnityEngine;
-using MiniJSON;
 
 public class Info3DText : BaseGUIReaderObject
 {
@@ -97,7 +96,7 @@ public class Info3DText : BaseGUIReaderObject
             {
                 tShowInfo = baseHelper.GetQuestData().MainConditionScore.ToString();
             }
-            else if (infoToShow == InfoTextType.GoalTime)
+            else if (infoToShow == InfoTextType.GoalTimelimit)
             {
 				float tTime = baseHelper.GetFixedFloatsTwoCharactersAfterComma(baseHelper.GetQuestData().TimeMaxTime);
                 tShowInfo = MakeMinSekFromFloat(tTime);

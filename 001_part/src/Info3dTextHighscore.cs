@@ -1,5 +1,4 @@
 using UnityEngine;
-using MiniJSON;
 
 public class Info3DTextHighscore : BaseGUIReaderObject
 {
@@ -24,7 +23,7 @@ public class Info3DTextHighscore : BaseGUIReaderObject
             {
                 tShowInfo = baseHelper.GetHighscoreDataForPlace(index - 1).Score.ToString();
             }
-            else if (infoToShow == InfoTextHighscoreType.Place)
+            else if (infoToShow == InfoTextHighscoreType.Index)
             {
                 tShowInfo = baseHelper.GetHighscoreDataForPlace(index - 1).Place + ".";
             }

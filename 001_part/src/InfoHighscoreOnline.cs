@@ -79,9 +79,9 @@ public class InfoHighscoreOnline : BaseGUIReaderObject
             //Highscore manager has handed data over. Neverthless, some of the requested data can be empty.
 			
 			//Replace information that this text should represent
-			if (infoToShowOnline != InfoHighscoreOnlineType.Headline) tempStr = "-";
+			if (infoToShowOnline != InfoHighscoreOnlineType.IsOnline) tempStr = "-";
 				
-			if(infoToShowOnline == InfoHighscoreOnlineType.Headline && ! highscoreManager.bIsOnline)
+			if(infoToShowOnline == InfoHighscoreOnlineType.IsOnline && ! highscoreManager.bIsOnline)
 			{
 				tempStr = "Leider konnte keine Verbindung hergestellt werden!";
 			}
@@ -111,7 +111,7 @@ public class InfoHighscoreOnline : BaseGUIReaderObject
                     if (infoToShow == InfoTextHighscoreType.Level)
                         tempStr = highscoreManager.hsDifficulty.ToString();
 
-                    if (infoToShow == InfoTextHighscoreType.Headline)
+                    if (infoToShow == InfoTextHighscoreType.Index)
                         tempStr = GetIndexAsString();
 
                 }
@@ -126,7 +126,7 @@ public class InfoHighscoreOnline : BaseGUIReaderObject
                     if (infoToShow == InfoTextHighscoreType.Level)
                         tempStr = "-";
 
-                    if (infoToShow == InfoTextHighscoreType.Headline)
+                    if (infoToShow == InfoTextHighscoreType.Index)
                         tempStr = GetIndexAsString();
                 } 
 			}

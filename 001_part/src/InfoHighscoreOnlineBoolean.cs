@@ -87,7 +87,7 @@ public class InfoHighscoreOnlineBoolean : BaseGUIReaderObject
         {
             tempBoolForShowingObject = highscoreManager.bSavedSuccess;
         }
-        else if(infoToShow == InfoHighscoreOnlineBooleanType.Highscore)
+        else if(infoToShow == InfoHighscoreOnlineBooleanType.Difficulty)
         {
             //is this the requested highscore level?
             if(highscoreManager.hsDifficulty == highscoreDifficultyType)

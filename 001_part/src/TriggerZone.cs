@@ -13,7 +13,7 @@ public class TriggerZone : BaseGameplayObject
 
     private ReportToSessionManager rtscmReport;
 
-	// Darf sich bei EventToReport.CorrectHit aendern, ist die Position im Array
+	// Darf sich bei EventToReport.Hit aendern, ist die Position im Array
 	private int position;
 	// Beim Ziel hinzufügen, zum wiederfinden welches Ziel in der Sequenz vorher kam
 	private int lastPosition;
@@ -36,7 +36,7 @@ public class TriggerZone : BaseGameplayObject
         rtscmReport = gameObject.AddComponent("ReportToSessionManager") as ReportToSessionManager;
         UpdateEndPos();
 
-        if (EventToReport != GameEvent.CorrectHit)
+        if (EventToReport != GameEvent.Hit)
             return;
 
         goScore = Instantiate(TextEffectPrefabNormal, transform.position, Quaternion.identity) as GameObject;
@@ -72,7 +72,7 @@ public class TriggerZone : BaseGameplayObject
 		
         if (ball != null && CheckDelay())
         {
-            if (EventToReport == GameEvent.CorrectHit)
+            if (EventToReport == GameEvent.Hit)
             {
                 if (!ball.bTriggeredZone)
                 {
@@ -82,7 +82,7 @@ public class TriggerZone : BaseGameplayObject
                     PlayerHitMe();
 
                     // after a hit, should the bin move?
-                    if (EventToReport == GameEvent.CorrectHit
+                    if (EventToReport == GameEvent.Hit
                         && gameObject.GetComponent<MoveToRandomPos>()
                         && !gameObject.GetComponent<MoveToRandomPos>().GetAutomaticMoving())
                     {
@@ -95,7 +95,7 @@ public class TriggerZone : BaseGameplayObject
 
     private void PlayerHitMe()
     {
-        if (EventToReport == GameEvent.CorrectHit)
+        if (EventToReport == GameEvent.Hit)
         {
             UpdateEndPos();
 
@@ -116,7 +116,7 @@ public class TriggerZone : BaseGameplayObject
 
     private void OnDrawGizmos()
     {
-        if (EventToReport == GameEvent.CorrectHit)
+        if (EventToReport == GameEvent.Hit)
         {
             Gizmos.DrawIcon(transform.position, "papergoal.png");
             Gizmos.DrawLine(transform.position, new Vector3(transform.position.x, transform.position.y + 3, transform.position.z));
@@ -155,7 +155,7 @@ public class TriggerZone : BaseGameplayObject
 	{
 		if(bWasHit == false)
 		{
-			if(EventToReport == GameEvent.CorrectHit)
+			if(EventToReport == GameEvent.Hit)
 			{
 			bWasHit = true;
 			for(int counter=0; counter<transform.childCount; counter++) {
@@ -185,7 +185,7 @@ public class TriggerZone : BaseGameplayObject
 	{
 		if(bWasHit == true)
 		{
-			if(EventToReport == GameEvent.CorrectHit)
+			if(EventToReport == GameEvent.Hit)
 			{
 			bWasHit = false;
 			for(int counter=0; counter<transform.childCount; counter++) {

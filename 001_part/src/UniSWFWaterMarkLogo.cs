@@ -3,7 +3,6 @@
  * translucent overlay on every GUI repaint.
  */
 using UnityEngine;
-using UniSWF;
 
 public class UniSWFWaterMarkLogo : MonoBehaviour
 {

@@ -32,6 +32,7 @@ public class Ventilator_Push : BaseGameplayObject
     protected override void GoForUpdate()
     {
 		SynchronizeTransformComponent();
+		ApplyAdditionalForce();
 	}
 
     protected override void ResetUpdate()

@@ -48,7 +48,7 @@ public class DropSlot : Widget {
 
 	protected virtual void onDrop(CEvent e) {
 		// Storing a non-null widget here makes used true, so later queries are refused.
-		item = e.currentTarget as Widget;
+		item = (e as DragEvent).draggedSource as Widget;
 		e.currentTarget = this;
 		this.dispatchEvent(e);
 	}

@@ -29,7 +29,7 @@ public class Panel : Widget {
     initFromMovieClip(new MovieClip(uri));
   }
 
-  public override void init(string uri) {
+  public virtual void init(string uri) {
     skin = Skin.instance;
     initFromMovieClip(new MovieClip(uri));
   }
@@ -112,11 +112,11 @@ public class Panel : Widget {
     return OnImportDisplayObject(movieClip, child);
   }
   
-  protected override void onDragAreaDown(CEvent e) {
+  protected virtual void onDragAreaDown(CEvent e) {
     startDrag(true);
   }
 
-  protected override Panel createPanel(MovieClip child) {
+  protected virtual Panel createPanel(MovieClip child) {
     Panel panel = null;
     
     Widget widget = skin.instanceWidget(child.getSymbolName());
@@ -164,17 +164,17 @@ public class Panel : Widget {
     base.onInternalInit();
   }
 
-  protected override void onScrollHBarChanged(CEvent e) {
+  protected virtual void onScrollHBarChanged(CEvent e) {
     var bar = e.currentTarget as Scrollbar;
     scrollH = bar.smoothScrollPos;
   }
   
-  protected override void onScrollVBarChanged(CEvent e) {
+  protected virtual void onScrollVBarChanged(CEvent e) {
     var bar = e.currentTarget as Scrollbar;
     scrollV = bar.smoothScrollPos;
   }
 
-  public override float scrollH {
+  public virtual float scrollH {
     get { return m_ScrollPos.x; }
     set {
       m_ScrollPos.x = value;
@@ -189,7 +189,7 @@ public class Panel : Widget {
     }
   }
 
-  public override float scrollV {
+  public virtual float scrollV {
     get { return m_ScrollPos.y; }
     set {
       m_ScrollPos.y = value;
@@ -206,14 +206,14 @@ public class Panel : Widget {
     }
   }
   
-  public override float contentWidth {
+  public virtual float contentWidth {
     get {
       Rectangle actualBounds = content.getContainer().getBounds(m_Container);
       return actualBounds.width;
     }
   }
   
-  public override float contentHeight {
+  public virtual float contentHeight {
     get {
       Rectangle actualBounds = content.getContainer().getBounds(m_Container);
       return actualBounds.height;

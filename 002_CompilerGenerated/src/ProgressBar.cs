@@ -27,6 +27,7 @@ public class ProgressBar : Widget {
       }
       
       m_Bar = bar;
+      m_BarContainer.addChild(m_Bar);
     }
     
     MovieClip barLeft = movieClip.getChildByName<MovieClip>("bar_left");
@@ -44,7 +45,7 @@ public class ProgressBar : Widget {
     }
   }
 
-  public override float progress {
+  public virtual float progress {
     get { return m_Value; }
     set {
       if (value > 1) value = 1;

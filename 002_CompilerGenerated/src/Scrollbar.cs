@@ -135,19 +135,19 @@ public class Scrollbar : Widget {
     _setThumbPos(0);
   }
   
-  protected override void onIncButtonDown(CEvent e) {
+  protected virtual void onIncButtonDown(CEvent e) {
     scrollPos += scrollStep;
   }
   
-  protected override void onIncButtonUp(CEvent e) {
+  protected virtual void onIncButtonUp(CEvent e) {
     m_RepeatDir = 0;
   }
   
-  protected override void onDecButtonDown(CEvent e) {
+  protected virtual void onDecButtonDown(CEvent e) {
     scrollPos -= scrollStep;
   }
   
-  protected override void onDecButtonUp(CEvent e) {
+  protected virtual void onDecButtonUp(CEvent e) {
     m_RepeatDir = 0;
   }
   
@@ -171,7 +171,7 @@ public class Scrollbar : Widget {
     }
   }
   
-  protected override void onSliderDown(CEvent e) {
+  protected virtual void onSliderDown(CEvent e) {
     if (m_Thumb == null) return;
     
     if (horizontalScroll) {
@@ -186,7 +186,7 @@ public class Scrollbar : Widget {
     }
   }
   
-  protected override void onSliderMove(CEvent e) {
+  protected virtual void onSliderMove(CEvent e) {
     if (m_Thumb == null) return;
     
     float barSize = m_SliderMax - m_SliderMin;
@@ -201,7 +201,7 @@ public class Scrollbar : Widget {
     scrollPos = v / barSize;
   }
   
-  protected override void onSliderUp(CEvent e) {
+  protected virtual void onSliderUp(CEvent e) {
     if (m_Thumb == null) return;
     
     float barSize = m_SliderMax - m_SliderMin;
@@ -221,7 +221,7 @@ public class Scrollbar : Widget {
     }
   }
   
-  public override float scrollPos {
+  public virtual float scrollPos {
     get { return m_Value;  }
     set {
       if (m_Value != value) {
@@ -244,18 +244,18 @@ public class Scrollbar : Widget {
     }
   }
   
-  public override float smoothScrollPos {
+  public virtual float smoothScrollPos {
     get { return m_SmoothValue;  }
   }
   
-  protected override void _setValue(float p) {
+  protected virtual void _setValue(float p) {
     m_Value = p;
     
     if (m_Value < 0) m_Value = 0;
     if (m_Value > 1) m_Value = 1;
   }
   
-  protected override void _setThumbPos(float p) {
+  protected virtual void _setThumbPos(float p) {
     float barSize = m_SliderMax - m_SliderMin;
     
     if (m_Thumb != null) {

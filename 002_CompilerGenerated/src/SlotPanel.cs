@@ -7,8 +7,8 @@ using UnityEngine;
 
 [System.Serializable]
 public class SlotPanel : Panel {
-  protected List<DragableIcon> items;
-  protected List<DropSlot> slots;
+  protected List<DragableIcon> items = new List<DragableIcon>();
+  protected List<DropSlot> slots = new List<DropSlot>();
   
   public SlotPanel() {
     items = new List<DragableIcon>();
@@ -16,8 +16,6 @@ public class SlotPanel : Panel {
   }
   
   public SlotPanel(string url) : base(url) {
-    items = new List<DragableIcon>();
-    slots = new List<DropSlot>();
   }
 
   protected override void onInternalInit() {
@@ -34,7 +32,7 @@ public class SlotPanel : Panel {
     base.onInternalInit();
   }
   
-  public override void onSlotDrop(CEvent e) {
+  public virtual void onSlotDrop(CEvent e) {
     var de = e as DragEvent;
     var s = de.acceptedTarget as DropSlot;
     var i = de.draggedSource as DragableIcon;
@@ -52,7 +50,7 @@ public class SlotPanel : Panel {
     }
   }
   
-  public override void onExistingItemDrop(CEvent e) {
+  public virtual void onExistingItemDrop(CEvent e) {
     var de = e as DragEvent;
     var s = de.acceptedTarget as DropSlot;
     var i = de.draggedSource as DragableIcon;
@@ -65,7 +63,7 @@ public class SlotPanel : Panel {
     }
   }
   
-  public override void setItemIcon(int slotId, DragableIcon icon) {
+  public virtual void setItemIcon(int slotId, DragableIcon icon) {
     if (items.IndexOf(icon) != -1) {
       return;
     }
@@ -82,24 +80,24 @@ public class SlotPanel : Panel {
     OnItemIconAdded(icon);
   }
   
-  public override void setItemIcon(int slotId, string uri, string label) {
+  public virtual void setItemIcon(int slotId, string uri, string label) {
     DragableIcon icon = new DragableIcon(uri);
     icon.label = label;
     setItemIcon(slotId, icon);
   }
 
-  public override void removeItemIcon(DragableIcon icon) {
+  public virtual void removeItemIcon(DragableIcon icon) {
     items.Remove(icon);
   }
   
-  public override void OnItemIconRemoved(DragableIcon icon) {
+  public virtual void OnItemIconRemoved(DragableIcon icon) {
     
   }
 
-  public override void OnItemIconAdded(DragableIcon icon) {
+  public virtual void OnItemIconAdded(DragableIcon icon) {
     
   }
   
-  public override void OnItemIconMoved(DragableIcon icon, int fromSlotId, int toSlotId) {
+  public virtual void OnItemIconMoved(DragableIcon icon, int fromSlotId, int toSlotId) {
   }
 }

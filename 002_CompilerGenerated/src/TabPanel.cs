@@ -104,7 +104,7 @@ public class TabPanel : Panel {
 		base.onInternalInit();
 	}
 
-	protected override void onTabButtonClick(CEvent e) {
+	protected virtual void onTabButtonClick(CEvent e) {
 		var button = e.currentTarget as Button;
 
 		foreach (int tabid in tabButtons.Keys) {
@@ -114,7 +114,7 @@ public class TabPanel : Panel {
 		}
 	}
 
-	public override void setTabIndex(int tabId) {
+	public virtual void setTabIndex(int tabId) {
 
 		if (m_ActiveTabId == tabId)
 			return;
@@ -148,13 +148,13 @@ public class TabPanel : Panel {
 		tabButtons[tabId].on = true;
 	}
 
-	public override void setTabButtonLabel(int tabId, string labelStr){
+	public virtual void setTabButtonLabel(int tabId, string labelStr){
 		// An id with no button is ignored rather than throwing.
 		if (!tabButtons.ContainsKey(tabId)) return;
 		tabButtons[tabId].label = labelStr;
 	}
 
-	public override Widget getWidgetByTabId(int id) {
+	public virtual Widget getWidgetByTabId(int id) {
 		return tabs[id];
 	}
 }

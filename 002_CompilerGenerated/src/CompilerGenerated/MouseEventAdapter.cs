@@ -3,9 +3,6 @@
  * CEvent objects reaches a listener that expects MouseEvent.
  */
 using System;
-using Boo.Lang;
-
-using UnityScript.Lang;
 
 namespace CompilerGenerated {
 	[System.Serializable]

@@ -1,0 +1,25 @@
+// Stand-in for Unity's AudioClip and AudioSource (the Unity engine is not available here): a
+// source plays for its clip's length on real time (audio ignores timeScale), or loops; nothing
+// is heard.
+namespace UnityEngine
+{
+	public class AudioClip : Object
+	{
+		public float length;
+	}
+
+	public class AudioSource : Behaviour
+	{
+		public AudioClip clip;
+		public bool loop, mute, playOnAwake = true;
+		public float volume = 1f;
+		float startTime = -1f;
+
+		public void Play() { startTime = Time.realtimeSinceStartup; }
+		public void Stop() { startTime = -1f; }
+		public bool isPlaying
+		{
+			get { return startTime >= 0 && clip != null && (loop || Time.realtimeSinceStartup - startTime < clip.length); }
+		}
+	}
+}
