@@ -52,7 +52,7 @@ namespace Host
 
 		public static Material Mat(string name) { return new Material { name = name }; }
 
-		/// <summary>Turns a hierarchy into a prefab (an asset: not live until instantiated).</summary>
-		public static GameObject Prefab(GameObject go) { return Engine.MakeAsset(go); }
+		/// <summary>Makes a prefab (an asset: nothing in it awakes, it is not live until instantiated).</summary>
+		public static GameObject Prefab(Func<GameObject> make) { return Engine.CreateAsset(make); }
 	}
 }

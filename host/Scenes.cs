@@ -9,6 +9,7 @@ namespace Host
 		public static void Register(Session s)
 		{
 			session = s;
+			RegisterResources();
 		}
 	}
 }

@@ -71,6 +71,15 @@ namespace UnityEngine
 			return go;
 		}
 
+		/// <summary>Makes a prefab: its objects are made as in a scene build, so nothing awakes, then become an asset.</summary>
+		public static GameObject CreateAsset(Func<GameObject> make)
+		{
+			bool was = building;
+			building = true;
+			try { return MakeAsset(make()); }
+			finally { building = was; }
+		}
+
 		/// <summary>Removes every object, scene and resource, also objects kept on load (a fresh start of the player).</summary>
 		public static void Reset()
 		{
