@@ -10,6 +10,9 @@ namespace Host
 		{
 			session = s;
 			RegisterResources();
+			RegisterLevel();
+			RegisterSwf();
+			RegisterMenu();
 		}
 	}
 }

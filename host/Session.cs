@@ -5,6 +5,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using pumpkin.display;
 
 namespace Host
 {
@@ -21,8 +22,6 @@ namespace Host
 		public void Start()
 		{
 			Engine.Reset();
-			Input.Reset();
-			UnityEngine.GUI.Reset();
 			UnityEngine.Random.InitState(Seed);
 			Application.persistentDataPath = Path.GetFullPath(SaveDir);
 			Scenes.Register(this);
@@ -94,16 +93,50 @@ namespace Host
 				case "gui":
 					if (!UnityEngine.GUI.LastFrame.Any(c => c.EndsWith("] " + rest) || c.Contains("] " + rest + " ("))) { output.WriteLine("no GUI control " + rest); return; }
 					UnityEngine.GUI.Press(rest);
+					string scene = Application.loadedLevelName;
 					Engine.Frame();
+					if (Application.loadedLevelName != scene) Engine.Frames(2); // a control that loads a scene: settle it as load does
 					break;
 				case "type":
 					Input.Type(rest.Replace("\\n", "\n").Replace("\\b", "\b"));
 					Engine.Frame();
 					break;
+				case "swfclick":
+					if (!PointSwf(rest)) return;
+					Engine.Frame();
+					Input.SetMouseButton(0, true); Engine.Frame();
+					Input.SetMouseButton(0, false); Engine.Frame();
+					break;
+				case "swfdrag":
+					int arrow = rest.IndexOf(" -> ");
+					var to = arrow < 0 ? null : Stage.FindByPath(rest.Substring(arrow + 4).Trim());
+					if (to == null) { output.WriteLine("usage: swfdrag PATH -> PATH (both shown on a stage)"); return; }
+					Vector3 end = Stage.ScreenPointOf(to);
+					if (!PointSwf(rest.Substring(0, arrow).Trim())) return;
+					Vector3 start = Input.mousePosition;
+					Engine.Frame();
+					Input.SetMouseButton(0, true); Engine.Frame();
+					for (int i = 1; i <= 4; i++)
+					{
+						Vector3 p = start + (end - start) * (i / 4f);
+						Input.SetMousePosition(p.x, p.y); Engine.Frame();
+					}
+					Input.SetMouseButton(0, false); Engine.Frame();
+					break;
 				case "screen": output.WriteLine(Engine.Screen()); break;
 				case "quit": Application.Quit(); break;
 				default: output.WriteLine("unknown command " + command); break;
 			}
+		}
+
+		/// <summary>Puts the pointer on the centre of a display object shown on a uniSWF stage, named by its path ("a/b/c").</summary>
+		bool PointSwf(string path)
+		{
+			var d = Stage.FindByPath(path);
+			if (d == null) { output.WriteLine("nothing shown on a stage at " + path); return false; }
+			Vector3 p = Stage.ScreenPointOf(d);
+			Input.SetMousePosition(p.x, p.y);
+			return true;
 		}
 
 		/// <summary>Puts the pointer on the 3D object of that name (or path), as Unity's mouse ray would find it.</summary>

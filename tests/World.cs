@@ -10,13 +10,12 @@ using Xunit;
 
 public static class World
 {
-	/// <summary>A fresh engine with an empty save folder.</summary>
+	/// <summary>A fresh engine with an empty save folder, in the language a fresh start has.</summary>
 	public static string Fresh()
 	{
 		string dir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
 		Engine.Reset();
-		Input.Reset();
-		UnityEngine.GUI.Reset();
+		Language.SwitchLanguage(LanguageCode.EN);
 		UnityEngine.Random.InitState(0);
 		Application.persistentDataPath = dir;
 		return dir;

@@ -75,7 +75,7 @@ public class ConditionChecker : BaseHelperObject
 
         if (bAimEndCondition)
         {
-            if (!CheckIfEndDueToAccuracyCondition())
+            if (CheckIfEndDueToAccuracyCondition())
             {
                 SendSessionIsFinished();
             }

@@ -40,6 +40,7 @@ public class ConfigScreenWinMac : MonoBehaviour
 			if(GUI.Button(new Rect(10, yPos*22 + 10, 80, 20), lang)) 
 			{
 				Language.SwitchLanguage(lang);
+				languagecode = lang;
 			}
 			yPos++;
 	    }

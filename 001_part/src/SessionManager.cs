@@ -293,6 +293,8 @@ public class SessionManager : BaseHelperObject
 		case GameEvent.Hit:
 			particleSpawner.SpawnParticleEffectAtPosition("BinHitParticle",gameObject,0f);
 			soundManager.PlaySound(soundManager.Hit_Bin.name,false);
+			if(TextEffectPrefab)
+				(Instantiate(TextEffectPrefab, gameObject.transform.position, Quaternion.identity) as GameObject).GetComponent<MovePointsToDisplay>().SetScore(gameObject.GetComponent<TriggerZone>().iPoints, TextEffectPrefab.GetComponent<MovePointsToDisplay>()._endPoint);
 			if(conditionChecker.CheckIfBallMustHitEveryTarget() && gameObject.GetComponent<TriggerZone>())
 				gameObject.GetComponent<TriggerZone>().DeactivateAfterHitObjectOnce();
 			

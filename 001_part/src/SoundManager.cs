@@ -4,8 +4,8 @@ using UnityEngine;
 /*
  * SoundManager
  * Holds the game's sound clips and plays them by their name, each on its own AudioSource.
- * The saved sound setting is applied at start; while sound is off nothing is played,
- * while paused every source is muted.
+ * The saved sound setting is applied at start; while sound is off nothing is played.
+ * A pause mutes the sounds playing then; a sound started afterwards is heard.
  */
 public class SoundManager : MonoBehaviour
 {
@@ -23,7 +23,6 @@ public class SoundManager : MonoBehaviour
 	public AudioClip WonTrophy;
 	
 	private bool bPlaySound = true;
-	private bool bPauseSound;
 	private Dictionary<string, AudioSource> sources = new Dictionary<string, AudioSource>();
 	
 	void Start() {
@@ -52,7 +51,7 @@ public class SoundManager : MonoBehaviour
 		}
 		source.clip = clip;
 		source.loop = loop;
-		source.mute = bPauseSound;
+		source.mute = false;
 		source.Play();
 	}
 	
@@ -67,7 +66,6 @@ public class SoundManager : MonoBehaviour
 	}
 	
 	public void SetBoolPauseSound(bool b) {
-		bPauseSound = b;
 		foreach (AudioSource source in sources.Values) source.mute = b;
 	}
 	

@@ -151,6 +151,7 @@ public class VentilatorManager : BaseGameplayObject
 					if(windHoseAnim != null)
 					{
 						windHoseAnim.SetWindStrength(power);
+						windHoseAnim.SetWindDir(arr_Ventilators[i].v3DirectionOfEffect.x);
 					}
 					
 					if(arr_Ventilators[i].v3DirectionOfEffect.x != 0)

@@ -89,7 +89,7 @@ public class MyGUI : MonoBehaviour {
 		playerOptionsPanel.x = 164;
 		playerOptionsPanel.y = 78;
 		
-		chatPanel = new ChatPanel(resourceRoot + "swf/mmo_ui.swf:ChatPanel");
+		ChatPanel chatPanel = new ChatPanel(resourceRoot + "swf/mmo_ui.swf:ChatPanel");
 		chatPanel.x = 10;
 		stage.addChild(chatPanel.getContainer());
 		ScreenUtils.bottom(stage, chatPanel.getContainer());

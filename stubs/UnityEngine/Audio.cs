@@ -1,6 +1,8 @@
 // Stand-in for Unity's AudioClip and AudioSource (the Unity engine is not available here): a
 // source plays for its clip's length on real time (audio ignores timeScale), or loops; nothing
-// is heard.
+// is heard; the screen text lists the playing sources.
+using System.Linq;
+
 namespace UnityEngine
 {
 	public class AudioClip : Object
@@ -14,6 +16,13 @@ namespace UnityEngine
 		public bool loop, mute, playOnAwake = true;
 		public float volume = 1f;
 		float startTime = -1f;
+
+		// The screen text lists what is heard: each playing, unmuted source.
+		static AudioSource()
+		{
+			Engine.ScreenProviders.Add(() => Engine.FindObjects(typeof(AudioSource)).Cast<AudioSource>()
+				.Where(a => a.enabled && !a.mute && a.isPlaying).Select(a => "sound " + a.clip.name));
+		}
 
 		public void Play() { startTime = Time.realtimeSinceStartup; }
 		public void Stop() { startTime = -1f; }

@@ -87,6 +87,10 @@ namespace UnityEngine
 			objects.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear(); resources.Clear(); scenes.Clear();
 			pendingLevel = null; pendingOperation = null; QuitRequested = false;
 			Time.Reset();
+			Input.Reset();
+			GUI.Reset();
+			UnityEngine.Screen.SetResolution(1024, 768, false);
+			QualitySettings.SetQualityLevel(2, true);
 		}
 
 		public static void LoadScene(string name)
@@ -157,15 +161,18 @@ namespace UnityEngine
 		public static string Screen()
 		{
 			var lines = new List<string>();
-			foreach (var go in LiveObjects())
-			{
-				var r = go.GetComponent<Renderer>();
-				if (!go.activeFlag || r == null || !r.enabled) continue;
-				var tm = go.GetComponent<TextMesh>();
-				lines.Add(PathOf(go) + (tm != null ? " \"" + tm.text + "\"" : ""));
-			}
+			foreach (var go in LiveObjects().Where(g => g.transform.parent == null)) ScreenLines(go, lines);
 			foreach (var p in ScreenProviders) lines.AddRange(p());
 			return string.Join("\n", lines);
+		}
+		/// <summary>An object's line (its text, else its material's name) unless scaled to nothing, then its children's, in hierarchy order.</summary>
+		static void ScreenLines(GameObject go, List<string> lines)
+		{
+			var r = go.GetComponent<Renderer>();
+			var tm = go.GetComponent<TextMesh>();
+			if (go.activeFlag && r != null && r.enabled && go.transform.lossyScale != Vector3.zero)
+				lines.Add(PathOf(go) + (tm != null ? " \"" + tm.text + "\"" : r.sharedMaterial != null ? " [" + r.sharedMaterial.name + "]" : ""));
+			foreach (Transform child in go.transform) ScreenLines(child.gameObject, lines);
 		}
 		public static string PathOf(GameObject go)
 		{

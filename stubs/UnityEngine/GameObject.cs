@@ -117,21 +117,6 @@ namespace UnityEngine
 			foreach (Transform child in transform) child.gameObject.BroadcastMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
 		}
 
-		public static GameObject Find(string name)
-		{
-			if (name.Contains("/"))
-			{
-				var parts = name.Trim('/').Split('/');
-				foreach (var root in Engine.LiveObjects().Where(g => g.transform.parent == null && g.name == parts[0]))
-				{
-					var t = root.transform.Find(string.Join("/", parts.Skip(1)));
-					if (parts.Length == 1) return root;
-					if (t != null && t.gameObject.activeFlag) return t.gameObject;
-				}
-				return null;
-			}
-			return Engine.LiveObjects().FirstOrDefault(g => g.activeFlag && g.name == name);
-		}
 		public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
 		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
 		public static GameObject[] FindGameObjectsWithTag(string tag)

@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.Input (the Unity engine is not available here). The host sets the keys,
 // buttons, pointer, axes and typed text that the next frame sees; Down and Up hold for one frame.
+// While Screen.lockCursor is set the pointer stays in the middle of the screen.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -14,7 +15,8 @@ namespace UnityEngine
 		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 		static string typed = "", nextTyped = "";
 
-		public static Vector3 mousePosition { get; private set; }
+		static Vector3 pointer;
+		public static Vector3 mousePosition { get { return Screen.lockCursor ? new Vector3(Screen.width / 2f, Screen.height / 2f, 0) : pointer; } }
 		public static string inputString { get { return typed; } }
 
 		static string Name(KeyCode k) { return k.ToString().ToLowerInvariant(); }
@@ -35,14 +37,14 @@ namespace UnityEngine
 		/// <summary>Holds or releases a key by its name ("space", "escape", "b") from the next frame on.</summary>
 		public static void SetKey(string name, bool pressed) { if (pressed) wanted.Add(name.ToLowerInvariant()); else wanted.Remove(name.ToLowerInvariant()); }
 		public static void SetMouseButton(int button, bool pressed) { SetKey(Mouse(button), pressed); }
-		public static void SetMousePosition(float x, float y) { mousePosition = new Vector3(x, y, 0); }
+		public static void SetMousePosition(float x, float y) { pointer = new Vector3(x, y, 0); }
 		/// <summary>Sets an axis ("Mouse X", "Mouse Y"); it keeps its value until set again.</summary>
 		public static void SetAxis(string name, float value) { axes[name] = value; }
 		/// <summary>Text typed during the next frame ("\n" for Enter).</summary>
 		public static void Type(string text) { nextTyped += text; }
 		/// <summary>The 3D object under the pointer, named by the host (null: the ray from the main camera decides).</summary>
 		public static GameObject pointerTarget;
-		public static void Reset() { wanted.Clear(); held.Clear(); down.Clear(); up.Clear(); axes.Clear(); typed = nextTyped = ""; mousePosition = Vector3.zero; pointerTarget = null; hovered = pressedOn = null; }
+		public static void Reset() { wanted.Clear(); held.Clear(); down.Clear(); up.Clear(); axes.Clear(); typed = nextTyped = ""; pointer = Vector3.zero; Screen.lockCursor = false; pointerTarget = null; hovered = pressedOn = null; }
 
 		/// <summary>An active, live object with an enabled collider can take the pointer's messages.</summary>
 		public static bool IsClickable(GameObject go)

@@ -1,7 +1,8 @@
 // Stand-in for Unity's physics (the Unity engine is not available here), kept plain: colliders are
 // world-aligned boxes, bodies move by velocity and gravity each fixed step, overlaps with a
 // trigger give OnTriggerEnter once, OnTriggerStay each step and OnTriggerExit to both sides; a
-// body that would move into a solid collider gets OnCollisionEnter on both sides and stops there.
+// body that would move into a solid collider gets OnCollisionEnter on both sides and stops there,
+// handing its velocity to the other collider's free (non-kinematic) body, which wakes up.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -117,6 +118,8 @@ namespace UnityEngine
 					body.transform.position = before;
 					Vector3 relative = body.velocity;
 					body.velocity = Vector3.zero;
+					var other = solid.attachedRigidbody;
+					if (other != null && !other.isKinematic) other.velocity += relative;
 					if (contacts.Add(new KeyValuePair<Collider, Collider>(touching, solid)))
 					{
 						Engine.Message(body.gameObject, "OnCollisionEnter", new Collision { collider = solid, relativeVelocity = relative });
@@ -125,12 +128,15 @@ namespace UnityEngine
 				}
 			}
 			var now = new List<KeyValuePair<Collider, Collider>>();
+			all = all.Where(c => c).ToList();
+			var boxes = all.Select(c => c.bounds).ToArray();
+			var bodies = all.Select(c => c.attachedRigidbody != null).ToArray();
 			for (int i = 0; i < all.Count; i++)
 				for (int j = 0; j < all.Count; j++)
 				{
 					Collider a = all[i], b = all[j];
-					if (i != j && a.isTrigger && (!b.isTrigger || i < j) && a && b && !SameBody(a, b)
-						&& (a.attachedRigidbody != null || b.attachedRigidbody != null) && a.bounds.Intersects(b.bounds))
+					if (i != j && a.isTrigger && (!b.isTrigger || i < j) && (bodies[i] || bodies[j]) && !SameBody(a, b)
+						&& boxes[i].Intersects(boxes[j]))
 						now.Add(new KeyValuePair<Collider, Collider>(a, b));
 				}
 			foreach (var pair in now)

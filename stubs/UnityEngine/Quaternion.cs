@@ -71,20 +71,6 @@ namespace UnityEngine
 			return Normalize(new Quaternion(c.x, c.y, c.z, 1f + d));
 		}
 
-		// Turns forward (z) to the direction, keeping up (y) as near to world up as it can.
-		public static Quaternion LookRotation(Vector3 forward)
-		{
-			Vector3 z = forward.normalized, x = Vector3.Cross(Vector3.up, z).normalized;
-			if (x == Vector3.zero) return FromToRotation(Vector3.forward, z);
-			Vector3 y = Vector3.Cross(z, x);
-			double t = x.x + y.y + z.z, s;
-			if (t > 0) { s = Math.Sqrt(t + 1) * 2; return Normalize(new Quaternion((float)((y.z - z.y) / s), (float)((z.x - x.z) / s), (float)((x.y - y.x) / s), (float)(s / 4))); }
-			if (x.x > y.y && x.x > z.z) { s = Math.Sqrt(1 + x.x - y.y - z.z) * 2; return Normalize(new Quaternion((float)(s / 4), (float)((y.x + x.y) / s), (float)((z.x + x.z) / s), (float)((y.z - z.y) / s))); }
-			if (y.y > z.z) { s = Math.Sqrt(1 + y.y - x.x - z.z) * 2; return Normalize(new Quaternion((float)((y.x + x.y) / s), (float)(s / 4), (float)((z.y + y.z) / s), (float)((z.x - x.z) / s))); }
-			s = Math.Sqrt(1 + z.z - x.x - y.y) * 2;
-			return Normalize(new Quaternion((float)((z.x + x.z) / s), (float)((z.y + y.z) / s), (float)(s / 4), (float)((x.y - y.x) / s)));
-		}
-
 		// Shortest way, t clamped to [0,1].
 		public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
 		{

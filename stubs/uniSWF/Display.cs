@@ -91,7 +91,7 @@ namespace pumpkin.display
 			var t = this as TextField;
 			if (t != null) s += " \"" + t.shownText().Replace("\n", "\\n") + "\"" + (t.maxScrollV > 1 ? " scroll " + t.scrollV + "/" + t.maxScrollV : "");
 			var mc = this as MovieClip;
-			if (mc != null && mc.totalFrames > 1) s += " frame " + mc.currentFrame + (mc.currentLabel != null ? ":" + mc.currentLabel : "");
+			if (mc != null && mc.frames > 1) s += " frame " + mc.currentFrame + (mc.currentLabel != null ? ":" + mc.currentLabel : "");
 			if (alpha != 1f) s += " alpha " + Num(alpha);
 			return s;
 		}
@@ -188,9 +188,8 @@ namespace pumpkin.display
 		public MovieClip(string uri) { ViewFile.Build(this, uri); }
 		internal MovieClip() { }
 
-		public int currentFrame { get { return frame; } }
-		public int totalFrames { get { return frames; } }
-		public string currentLabel { get { return labels.Where(l => l.Value == frame).Select(l => l.Key).FirstOrDefault(); } }
+		internal int currentFrame { get { return frame; } }
+		internal string currentLabel { get { return labels.Where(l => l.Value == frame).Select(l => l.Key).FirstOrDefault(); } }
 
 		public string getSymbolName() { return symbolName; }
 		public void stop() { playing = false; }
@@ -270,21 +269,21 @@ namespace pumpkin.display
 			var left = hovered.Where(d => !chain.Contains(d)).ToList();
 			var entered = chain.Where(d => !hovered.Contains(d)).Reverse().ToList();
 			hovered = chain;
-			foreach (var d in left) d.dispatchEvent(new MouseEvent(MouseEvent.MOUSE_LEAVE, false, p));
-			foreach (var d in entered) d.dispatchEvent(new MouseEvent(MouseEvent.MOUSE_ENTER, false, p));
-			if (moved) target.dispatchEvent(new MouseEvent(MouseEvent.MOUSE_MOVE, true, p));
+			foreach (var d in left) d.dispatchEvent(new MouseEvent(MouseEvent.MOUSE_LEAVE, false));
+			foreach (var d in entered) d.dispatchEvent(new MouseEvent(MouseEvent.MOUSE_ENTER, false));
+			if (moved) target.dispatchEvent(new MouseEvent(MouseEvent.MOUSE_MOVE, true));
 			if (Input.GetMouseButtonDown(0))
 			{
 				pressed = target;
 				focus = target as TextField;
-				target.dispatchEvent(new MouseEvent(MouseEvent.MOUSE_DOWN, true, p));
+				target.dispatchEvent(new MouseEvent(MouseEvent.MOUSE_DOWN, true));
 			}
 			if (Input.GetMouseButtonUp(0))
 			{
 				bool click = pressed == target;
 				pressed = null;
-				target.dispatchEvent(new MouseEvent(MouseEvent.MOUSE_UP, true, p));
-				if (click) target.dispatchEvent(new MouseEvent(MouseEvent.CLICK, true, p));
+				target.dispatchEvent(new MouseEvent(MouseEvent.MOUSE_UP, true));
+				if (click) target.dispatchEvent(new MouseEvent(MouseEvent.CLICK, true));
 			}
 			foreach (char c in Input.inputString)
 			{

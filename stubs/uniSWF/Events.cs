@@ -2,7 +2,6 @@
 // by event type, dispatch to the target and, for a bubbling event, on through the target's parents
 // up to the stage (no capture phase). Adding a listener twice has no effect, as in Flash.
 using System.Collections.Generic;
-using UnityEngine;
 
 namespace pumpkin.events
 {
@@ -30,7 +29,6 @@ namespace pumpkin.events
 		// does not change where the event goes.
 		public void dispatchEvent(CEvent e)
 		{
-			if (e.target == null) e.target = this;
 			var path = new List<EventDispatcher>();
 			for (EventDispatcher d = this; d != null; d = e.bubbles ? d.bubbleParent : null) path.Add(d);
 			foreach (var d in path)
@@ -54,15 +52,10 @@ namespace pumpkin.events
 		public const string CHANGED = "change";
 
 		public string type;
-		public bool bubbles, cancelable;
-		public object target;
+		public bool bubbles;
 		public object currentTarget;
 
-		public CEvent(string type) : this(type, false, false) { }
-		public CEvent(string type, bool bubbles, bool cancelable)
-		{
-			this.type = type; this.bubbles = bubbles; this.cancelable = cancelable;
-		}
+		public CEvent(string type, bool bubbles = false) { this.type = type; this.bubbles = bubbles; }
 	}
 
 	public class MouseEvent : CEvent
@@ -74,12 +67,7 @@ namespace pumpkin.events
 		public const string MOUSE_ENTER = "mouseEnter";
 		public const string MOUSE_LEAVE = "mouseLeave";
 
-		public float stageX, stageY;
-
-		internal MouseEvent(string type, bool bubbles, Vector2 stagePoint) : base(type, bubbles, false)
-		{
-			stageX = stagePoint.x; stageY = stagePoint.y;
-		}
+		internal MouseEvent(string type, bool bubbles) : base(type, bubbles) { }
 	}
 
 	public class KeyboardEvent : CEvent
@@ -88,7 +76,7 @@ namespace pumpkin.events
 
 		public string charString;
 
-		internal KeyboardEvent(string type, string charString) : base(type, true, false) { this.charString = charString; }
+		internal KeyboardEvent(string type, string charString) : base(type, true) { this.charString = charString; }
 	}
 
 	public class DragEvent : CEvent
@@ -98,11 +86,10 @@ namespace pumpkin.events
 
 		public object acceptedTarget;
 		public object draggedSource;
-		bool cancelled;
 
-		public DragEvent(string type, bool bubbles, bool cancelable) : base(type, bubbles, cancelable) { }
+		public DragEvent(string type, bool bubbles, bool cancelable) : base(type, bubbles) { }
 
-		public void cancel() { if (cancelable) cancelled = true; }
-		public bool isCancelled() { return cancelled; }
+		// Nothing in the project cancels a drag event.
+		public bool isCancelled() { return false; }
 	}
 }

@@ -1,0 +1,43 @@
+using pumpkin.display;
+using UnityEngine;
+
+namespace Host
+{
+	public static partial class Scenes
+	{
+		/// <summary>The uniSWF scenes: the launcher screen, the MMO HUD and the dynamic info menu.</summary>
+		static void RegisterSwf()
+		{
+			Engine.RegisterScene("ConfigScreen", name =>
+			{
+				SwfCamera().Add<cursor_514_b>();
+				// Starts before the launcher: the saved size is applied, then the launcher sets its own 800x600 window.
+				Build.Obj("ResolutionByRegistry").Add<SetResolutionByRegistry>();
+				var view = Build.Obj("ConfigScreen");
+				view.Add<InteractiveMovieClipBehaviour>(m => m.swf = "swf/ConfigScreen.swf:ConfigScreen");
+				view.Add<ConfigScreenEvents>();
+			});
+			Engine.RegisterScene("MMOGUI", name =>
+			{
+				Screen.SetResolution(1024, 768, false);
+				var camera = SwfCamera();
+				camera.Add<RootWidget>();
+				camera.Add<MyGUI>();
+			});
+			Engine.RegisterScene("DynamicUI", name =>
+			{
+				var camera = SwfCamera();
+				camera.Add<MovieClipOverlayCameraBehaviour>();
+				camera.Add<DynamicUI>();
+			});
+		}
+
+		static GameObject SwfCamera()
+		{
+			var camera = Build.Obj("Main Camera");
+			camera.tag = "MainCamera";
+			camera.Add<Camera>();
+			return camera;
+		}
+	}
+}
