@@ -31,7 +31,6 @@ public class SwfTests
 	public void Job01_LauncherSavesItsChoicesAndTheNextStartAppliesThem()
 	{
 		const string C = "ConfigScreen/";
-		var config = (MovieClip)Stage.FindByPath("ConfigScreen");
 		Assert.Equal(" at 330,280 \"1920 x 1080\"", At(Screen(), C + "resolution_txt"));
 		Assert.Equal(" at 330,280 \"800 x 600\"", At(Screen("swfclick " + C + "resbutton1_mc"), C + "resolution_txt"));
 		Assert.Equal(" at 330,280 \"1600 x 900\"", At(Screen("swfclick " + C + "resbutton0_mc", "swfclick " + C + "resbutton0_mc"), C + "resolution_txt"));
@@ -49,9 +48,8 @@ public class SwfTests
 		Assert.Equal(new[] { "1600", "900", "1", "FR", "1" }, new[] { "ScreenWidth", "ScreenHeight", "ScreenWindowed", "LanguageCode", "QualityLevel" }
 			.Select(k => k == "LanguageCode" ? PlayerPrefs.GetString(k) : PlayerPrefs.GetInt(k).ToString()));
 
-		session.Execute("swfclick " + C + "buttonstart_mc");
-		var loading = config.getChildByName<MovieClip>("loading_mc");
-		Assert.True(loading.visible && loading.getChildByName<MovieClip>("FR_loading").visible);
+		Assert.NotNull(At(Screen("swfclick " + C + "buttonstart_mc"), C + "loading_mc/FR_loading"));
+		session.Execute("frames 2");
 		Assert.Equal("MainMenuTest", Application.loadedLevelName);
 
 		string again = World.RunHost(dir, "screen\nquit\n");

@@ -19,8 +19,8 @@ namespace UnityEngine
 			set { persistentPath = value; Directory.CreateDirectory(value); PlayerPrefs.Reload(); }
 		}
 
-		public static void LoadLevel(string name) { Engine.RequestLoad(name); }
-		public static AsyncOperation LoadLevelAsync(string name) { return Engine.RequestLoad(name); }
+		public static void LoadLevel(string name) { Engine.RequestLoad(name, false); }
+		public static AsyncOperation LoadLevelAsync(string name) { return Engine.RequestLoad(name, true); }
 		public static void Quit() { Engine.QuitRequested = true; Console.Out.WriteLine("Application.Quit"); }
 		public static void OpenURL(string url) { Console.Out.WriteLine("OpenURL " + url); }
 	}

@@ -25,6 +25,7 @@ namespace UnityEngine
 		static readonly Dictionary<string, MethodInfo> methodCache = new Dictionary<string, MethodInfo>();
 		static string pendingLevel;
 		static AsyncOperation pendingOperation;
+		static int pendingFrames;
 		static bool building;
 
 		/// <summary>Lines that a renderer outside the engine (e.g. the Flash stand-in) adds to the screen text.</summary>
@@ -133,7 +134,7 @@ namespace UnityEngine
 			StepCoroutines(true);
 			StepDestroyQueue();
 			Time.frameCount++;
-			if (pendingLevel != null)
+			if (pendingLevel != null && pendingFrames-- <= 0)
 			{
 				string level = pendingLevel;
 				var op = pendingOperation;
@@ -146,9 +147,11 @@ namespace UnityEngine
 		public static void Frames(int n) { for (int i = 0; i < n && !QuitRequested; i++) Frame(); }
 		public static void Wait(float seconds) { Frames(Mathf.CeilToInt(seconds / FrameTime)); }
 
-		internal static AsyncOperation RequestLoad(string name)
+		/// <summary>A load happens at the end of the frame; an asynchronous one a frame later, while its loading screen shows.</summary>
+		internal static AsyncOperation RequestLoad(string name, bool async)
 		{
 			pendingLevel = name;
+			pendingFrames = async ? 1 : 0;
 			pendingOperation = new AsyncOperation();
 			return pendingOperation;
 		}
