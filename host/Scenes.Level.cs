@@ -294,6 +294,7 @@ namespace Host
 			session.Add<VentilatorManager>(v => v.shuffleValues = FanPowers(level));
 			session.Add<CreateEmitterAtPoint>();
 			session.Add<PaperballManager>();
+			Overlays(GameObject.FindWithTag("MainCamera"));
 			session.Add<GUIManager>(g =>
 			{
 				g.bActive = true;
@@ -304,7 +305,7 @@ namespace Host
 				{
 					g.IngameMenuInfoEndless = Info(MenuSetType.InfoBoxEndless);
 					g.IngameMenuPauseEndless = Pause(MenuSetType.IngameMenuPauseEndless);
-					g.IngameMenuResultEndless = Result(MenuSetType.IngameMenuEndResult, false, level, 0);
+					Endless(g);
 					return;
 				}
 				g.IngameMenuInfo = Info(MenuSetType.InfoBox);
@@ -366,7 +367,7 @@ namespace Host
 				Label(m, parts, "QuestText", null, 0, 0.3f).GetComponent<BaseGUIObject>().idType = typeOfStringID.questdescription;
 				Button(m, parts, "Resume", "MENU_RESUME", ButtonEvent.TriggerGameEvent, "Esc", -0.2f);
 				Button(m, parts, "Retry", "MENU_RETRY", ButtonEvent.PlayLevel, "", -0.4f);
-				Button(m, parts, "Exit", "MENU_EXIT", ButtonEvent.PlayLevel, "MainMenuTest", -0.6f).GetComponent<Click3DButton_DoEvent>().transitMenueType = MenuSetType.QuestMenu;
+				Button(m, parts, "Exit", "MENU_EXIT", ButtonEvent.PlayLevel, "MainMenuTest", -0.6f).GetComponent<Click3DButton_DoEvent>().transitMenueType = type == MenuSetType.IngameMenuPauseEndless ? MenuSetType.LevelMenuEndless : MenuSetType.QuestMenu;
 			});
 		}
 
@@ -401,6 +402,112 @@ namespace Host
 				Button(m, parts, "Retry", "MENU_RETRY", ButtonEvent.PlayLevel, "", -0.5f);
 				Button(m, parts, "Exit", "MENU_EXIT", ButtonEvent.PlayLevel, "MainMenuTest", -0.7f).GetComponent<Click3DButton_DoEvent>().transitMenueType = MenuSetType.QuestMenu;
 			});
+		}
+
+		/// <summary>The endless game's menus and its online highscores: the result (hits, the player's
+		/// places, name entry, the list), the name box (the typed name, its error, send and close) and
+		/// the online top ten with the player's place marked.</summary>
+		static void Endless(GUIManager g)
+		{
+			OnlineHighscores();
+			g.IngameMenuResultEndless = Menu(MenuSetType.IngameMenuEndResult, (m, parts) =>
+			{
+				Label(m, parts, "Title", "MENU_ENDLESS", 0, 0.7f);
+				Text(m, parts, "Hits", InfoTextType.EndSessionScore, 0, 0.5f);
+				OnlineText(m, parts, "Places", InfoHighscoreOnlineType.Placement, 0, 0.3f);
+				OnlineText(m, parts, "Connection", InfoHighscoreOnlineType.IsOnline, 0, 0.2f);
+				Button(m, parts, "EnterName", "MENU_ENTERNAME", ButtonEvent.EnterName, "", 0);
+				var list = Build.Text("Highscores", m, "", 0, -0.2f);
+				list.Add<BoxCollider>(c => c.size = new Vector3(0.8f, 0.15f, 0.1f));
+				list.Add<Animation>();
+				list.Gui<Click3DButton_ChangeMenu>(c => { c.idType = typeOfStringID.normal; c.localizationStringID = "MENU_HIGHSCORE"; c.MenuToGoTo = MenuSetType.HighScoreMenuIngame; });
+				parts.Add(list);
+				EndlessExits(m, parts);
+			});
+			g.IngameMenuModalEnterName = Menu(MenuSetType.ModalBoxEnterName, (m, parts) =>
+			{
+				Label(m, parts, "Title", "MENU_ENTERNAME", 0, 0.3f);
+				Text(m, parts, "Name", InfoTextType.SessionmanagerUserNameEnter, 0, 0.15f);
+				OnlineText(m, parts, "Error", InfoHighscoreOnlineType.DisplayErrorText, 0, 0);
+				Button(m, parts, "Send", "MENU_SEND", ButtonEvent.SendName, "", -0.2f);
+				Button(m, parts, "Close", "MENU_BACK", ButtonEvent.ExitFromEnterName, "", -0.35f);
+			});
+			g.IngameMenuHighscoreEndless = Menu(MenuSetType.HighScoreMenuIngame, (m, parts) =>
+			{
+				Label(m, parts, "Title", "MENU_HIGHSCORE", 0, 0.9f);
+				OnlineView(m, parts, 0, 0.75f, true);
+				EndlessExits(m, parts);
+			});
+		}
+
+		static void EndlessExits(GameObject m, List<GameObject> parts)
+		{
+			Button(m, parts, "Retry", "MENU_RETRY", ButtonEvent.PlayLevel, "", -0.8f);
+			Button(m, parts, "Exit", "MENU_EXIT", ButtonEvent.PlayLevel, "MainMenuTest", -0.95f).GetComponent<Click3DButton_DoEvent>().transitMenueType = MenuSetType.LevelMenuEndless;
+		}
+
+		/// <summary>The online highscores of a scene: HighscoreOnline (at the host's --highscore-url) and its manager.</summary>
+		public static void OnlineHighscores()
+		{
+			var go = Build.Obj("HighscoreOnline");
+			session.ApplyHighscoreUrl(go.Add<HighscoreOnline>());
+			go.Add<HighscoreOnlineManager>();
+		}
+
+		/// <summary>The online top ten (main menu and game): the connection line and mark, the
+		/// difficulty set by level or cycled, the day cycled and ten rows of place, name and hits; in the
+		/// menu the error line (no connection), in the game the mark of the player's place and the
+		/// player's places (the name box shows the game's errors).</summary>
+		public static void OnlineView(GameObject m, List<GameObject> parts, float x, float y, bool ingame)
+		{
+			OnlineText(m, parts, "Connection", InfoHighscoreOnlineType.IsOnline, x, y);
+			OnlineMark(m, parts, "Online", "Offline", InfoHighscoreOnlineBooleanType.IsOnline, x + 0.9f, y);
+			ViewButton(m, parts, "<", ButtonEvent.CycleHighscoreDifficulty, "-1", x - 0.9f, y - 0.12f);
+			for (int d = 1; d <= 3; d++)
+			{
+				ViewButton(m, parts, "MENU_LEVEL" + d, ButtonEvent.SetHighscoreDifficulty, d.ToString(), x + 0.5f * d - 1f, y - 0.12f);
+				OnlineMark(m, parts, "Chosen", "NotChosen", InfoHighscoreOnlineBooleanType.Difficulty, x + 0.5f * d - 1f, y - 0.2f).highscoreDifficultyType = (HighscoreDifficulty)(d - 1);
+			}
+			ViewButton(m, parts, ">", ButtonEvent.CycleHighscoreDifficulty, "1", x + 0.9f, y - 0.12f);
+			ViewButton(m, parts, "<", ButtonEvent.CycleHighscoreTime, "-1", x - 0.9f, y - 0.3f);
+			OnlineText(m, parts, "Day", InfoHighscoreOnlineType.TimeOfSave, x, y - 0.3f);
+			ViewButton(m, parts, ">", ButtonEvent.CycleHighscoreTime, "1", x + 0.9f, y - 0.3f);
+			if (!ingame) OnlineText(m, parts, "Error", InfoHighscoreOnlineType.DisplayErrorText, x, y - 0.4f);
+			for (int i = 0; i < 10; i++)
+			{
+				float row = y - 0.5f - 0.1f * i;
+				if (ingame) OnlineMark(m, parts, "YourPlace", "NotYourPlace", InfoHighscoreOnlineBooleanType.IsThisPlace, x - 0.9f, row).index = i;
+				OnlineText(m, parts, "Place", InfoHighscoreOnlineType.Highscore, x - 0.6f, row, i, InfoTextHighscoreType.Index);
+				OnlineText(m, parts, "Name", InfoHighscoreOnlineType.Highscore, x, row, i, InfoTextHighscoreType.Name);
+				OnlineText(m, parts, "Hits", InfoHighscoreOnlineType.Highscore, x + 0.6f, row, i, InfoTextHighscoreType.Highscore);
+			}
+			if (ingame) OnlineText(m, parts, "Places", InfoHighscoreOnlineType.Placement, x, y - 1.5f);
+		}
+
+		/// <summary>A button of the view: a level's name, or an arrow (the same in every language).</summary>
+		static void ViewButton(GameObject m, List<GameObject> parts, string id, ButtonEvent action, string value, float x, float y)
+		{
+			var go = Button(m, parts, id, id, action, value, y);
+			go.transform.localPosition = new Vector3(x, y, 0);
+			if (id.Length > 1) return;
+			go.GetComponent<TextMesh>().text = id;
+			go.GetComponent<Click3DButton_DoEvent>().idType = typeOfStringID.none;
+		}
+
+		static InfoHighscoreOnline OnlineText(GameObject m, List<GameObject> parts, string name, InfoHighscoreOnlineType info, float x, float y, int index = 0, InfoTextHighscoreType column = InfoTextHighscoreType.Index)
+		{
+			var go = Build.Text(name, m, "", x, y);
+			parts.Add(go);
+			return go.Gui<InfoHighscoreOnline>(t => { t.infoToShowOnline = info; t.infoToShow = column; t.index = index; });
+		}
+
+		/// <summary>A mark whose material tells a yes or no of the online highscores.</summary>
+		static InfoHighscoreOnlineBoolean OnlineMark(GameObject m, List<GameObject> parts, string yes, string no, InfoHighscoreOnlineBooleanType info, float x, float y)
+		{
+			var go = Build.Obj(yes + "Mark", m, x, y);
+			go.Add<MeshRenderer>();
+			parts.Add(go);
+			return go.Gui<InfoHighscoreOnlineBoolean>(b => { b.infoToShow = info; b.positiveMaterial = Build.Mat(yes); b.negativeMaterial = Build.Mat(no); });
 		}
 
 		/// <summary>A menu prefab: a GUIMenu of that type holding the parts the fill makes.</summary>

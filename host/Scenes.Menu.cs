@@ -54,7 +54,7 @@ namespace Host
 			Sounds();
 			Music();
 			// MenuPlaneEnterExit plays its enter animation while the camera stands here.
-			var cameraAnimation = MenuCamera(9, 1, 8).Add<Animation>(a => a.playAutomatically = false);
+			var cameraAnimation = Overlays(MenuCamera(9, 1, 8)).Add<Animation>(a => a.playAutomatically = false);
 			var intro = Build.Text("Intro", null, "", 0, 3, 12);
 			intro.Add<Localize3DText>(t => t.stringID = "MAIN_INTRO");
 			var introIcon = Build.Obj("IntroIcon", intro);
@@ -104,6 +104,7 @@ namespace Host
 			Part<Info3DTextFromXML>(endless, Build.Text("Description", endless, "", 0, 0.3f), t => { t.rowIndex = 1; t.idType = typeOfStringID.questdescription; t.charSizeRU = 0.05f; });
 			Button<Click3DButton_DoEvent>(endless, "MENU_PLAY", 0, -0.5f, b => { b.beEventToDo = ButtonEvent.PlayLevel; b.strgEventValue = ""; b.transitMenueType = MenuSetType.HUD; });
 			Change(endless, "MENU_BACK", 0, -0.9f, MenuSetType.LevelMenuEndless, true);
+			OnlineView(endless, endless.GetComponent<GUIMenu>().menuParts, 1.8f, 0.8f, false);
 
 			var options = Menu(MenuSetType.Options, 0, -3, false);
 			Label(options, "MENU_CONTROLS", 0, 0.9f);
@@ -134,6 +135,8 @@ namespace Host
 			Label(highscores, "MENU_LOCAL", -0.5f, 0.7f);
 			Label(highscores, "MENU_ONLINE", 0.5f, 0.7f);
 			Change(highscores, "MENU_BACK", 0, -0.9f, MenuSetType.MainMenu, true);
+			LocalTopTen(highscores, -1f, 0.65f);
+			OnlineView(highscores, highscores.GetComponent<GUIMenu>().menuParts, 0.9f, 0.6f, false);
 			var help = Menu(MenuSetType.InfoHelpMenu, 6, -3);
 			Label(help, "MENU_HELP", 0, 0.9f);
 			Label(help, "MENU_HELP_TXT", 0, 0.3f).charSizeRU = 0.05f;
@@ -146,6 +149,7 @@ namespace Host
 			Label(Menu(MenuSetType.LoadingScreen, 15, 0), "MENU_LOADING", 0, 0);
 
 			cameraAnimation.clips = cameraClips.ToArray();
+			OnlineHighscores();
 			Build.Obj("GUIManager").Add<GUIManager>(g => { g.GuiMenuToStartFrom = MenuSetType.MainMenu; g.bActive = true; });
 			Build.Obj("Localization").Add<ForceLocalize>();
 		}
@@ -173,6 +177,16 @@ namespace Host
 			}
 			Button<Click3DButton_DoEvent>(menu, "MENU_TUTORIAL", 0, -0.4f, b => { b.beEventToDo = ButtonEvent.PlayLevel; b.strgEventValue = "Tutorial"; b.transitMenueType = MenuSetType.None; });
 			Change(menu, "MENU_BACK", 0, -0.9f, MenuSetType.StoryOrFreeMenu, true);
+			if (quest != 0) LocalTopTen(menu, 1.2f, 0.8f);
+		}
+
+		/// <summary>The local top ten of the endless games (Player_Misc_Data.xml): place, name, level and hits of each row.</summary>
+		static void LocalTopTen(GameObject menu, float x, float y)
+		{
+			var columns = new[] { InfoTextHighscoreType.Index, InfoTextHighscoreType.Name, InfoTextHighscoreType.Level, InfoTextHighscoreType.Highscore };
+			for (int place = 1; place <= 10; place++)
+				foreach (var column in columns)
+					Part<Info3DTextHighscore>(menu, Build.Text(column.ToString(), menu, "", x + 0.3f * (int)column, y - 0.1f * place), t => { t.infoToShow = column; t.index = place; });
 		}
 
 		/// <summary>The chosen quest: goals, description, rows from the quest file, rules, stars of the save, play.</summary>

@@ -37,6 +37,7 @@ namespace Host
 			var camera = Build.Obj("Main Camera");
 			camera.tag = "MainCamera";
 			camera.Add<Camera>();
+			camera.Add<UniSWFWaterMarkLogo>(w => w.m_SplashLogo = new Texture { name = "uniSWFWatermark", width = 128, height = 32 });
 			return camera;
 		}
 	}

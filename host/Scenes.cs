@@ -13,6 +13,8 @@ namespace Host
 			RegisterLevel();
 			RegisterSwf();
 			RegisterMenu();
+			RegisterTutorial();
+			RegisterWindRange();
 		}
 	}
 }

@@ -123,6 +123,12 @@ namespace Host
 					}
 					Input.SetMouseButton(0, false); Engine.Frame();
 					break;
+				case "savedata":
+					var saveData = UnityEngine.Object.FindObjectOfType(typeof(SaveData)) as SaveData;
+					if (saveData == null) { output.WriteLine("no SaveData in this scene"); return; }
+					saveData.AddContentToWriteInFile(rest);
+					saveData.Save(null, false);
+					break;
 				case "screen": output.WriteLine(Engine.Screen()); break;
 				case "quit": Application.Quit(); break;
 				default: output.WriteLine("unknown command " + command); break;

@@ -116,9 +116,11 @@ public class Click3DButton_DoEvent : Click3DButton_ReadData
                 }
 
 
-                // In endless mode name typing is stopped before the level changes.
+                // In endless mode the typed name's score is saved and name typing is stopped before
+                // the level changes.
                 if (SingletonBootstrap.GetSingletonTransit().GetIsEndlessGame())
                 {
+                    rtsmReport.SaveDataIfWorthIt();
                     rtsmReport.StopTyping();
                 }
 

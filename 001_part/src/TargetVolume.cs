@@ -52,7 +52,7 @@ public class TargetVolume : MonoBehaviour {
 			fScore += 10;
 		} else if (Ventilator.fWindStrength >= 25f && Ventilator.fWindStrength < 40f) {
 			fScore += 25;
-		} else if (Ventilator.fWindStrength > 40f) {
+		} else if (Ventilator.fWindStrength >= 40f) {
 			fScore += 50;
 		}
 		

@@ -1,6 +1,16 @@
 // Stand-ins for the two image effects of Unity's standard assets (not available here): camera
-// behaviours that would blur by depth and add bloom; here they only have their enabled switch.
+// behaviours that would blur by depth and add bloom; the screen text lists each one at work.
+using System.Linq;
 using UnityEngine;
 
-public class DepthOfField34 : MonoBehaviour { }
-public class BloomAndLensFlares : MonoBehaviour { }
+public abstract class ImageEffectStandIn : MonoBehaviour
+{
+	static ImageEffectStandIn()
+	{
+		Engine.ScreenProviders.Add(() => Engine.FindObjects(typeof(ImageEffectStandIn)).Cast<ImageEffectStandIn>()
+			.Where(e => e.enabled).Select(e => "effect " + e.GetType().Name + " on " + Engine.PathOf(e.gameObject)));
+	}
+}
+
+public class DepthOfField34 : ImageEffectStandIn { }
+public class BloomAndLensFlares : ImageEffectStandIn { }

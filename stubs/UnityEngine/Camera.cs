@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.Camera (the Unity engine is not available here): the main camera is the
 // first enabled camera tagged MainCamera; a screen point becomes a ray through a pinhole camera
-// of the given field of view looking along the camera's forward axis.
+// of the given field of view looking along the camera's forward axis, or, at the pointer, through
+// the object the host put under it.
 using System.Linq;
 
 namespace UnityEngine
@@ -21,6 +22,8 @@ namespace UnityEngine
 
 		public Ray ScreenPointToRay(Vector3 position)
 		{
+			if (Input.pointerTarget != null && position == Input.mousePosition && Input.IsClickable(Input.pointerTarget))
+				return new Ray(transform.position, Input.pointerTarget.GetComponent<Collider>().bounds.center - transform.position);
 			float h = Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
 			float aspect = (float)Screen.width / Screen.height;
 			float x = (position.x / Screen.width * 2f - 1f) * h * aspect;
