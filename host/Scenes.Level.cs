@@ -347,6 +347,10 @@ namespace Host
 				bar.Add<MeshRenderer>();
 				bar.Gui<Info3DLerpScale>();
 				parts.Add(bar);
+				var fill = Build.Obj("TimeFill", m, 0, 0.75f, 0.01f);
+				fill.Add<MeshRenderer>();
+				fill.Gui<Info3DLerpMat>();
+				parts.Add(fill);
 			});
 		}
 

@@ -198,6 +198,7 @@ namespace Host
 			// The quest's rows, shown as its description in the player's language.
 			Part<Info3DTextFromXML>(box, Build.Text("Description", box, "", 0, 0.5f), t => { t.rowIndex = 1; t.idType = typeOfStringID.questdescription; t.charSizeRU = 0.05f; });
 			Label(box, "MENU_GOAL", 0, 0);
+			Button<Info3DButton>(box, "GoalSentence", 0, 0.15f, b => b.idType = typeOfStringID.none);
 			string[] labels = { "MENU_SCORE", "MENU_TIME", "MENU_AIM" };
 			InfoTextType[] goals = { InfoTextType.GoalScore, InfoTextType.GoalTimelimit, InfoTextType.GoalAim };
 			InfoTextType[] bests = { InfoTextType.UserScore, InfoTextType.UserTime, InfoTextType.UserAim };

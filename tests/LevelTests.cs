@@ -116,6 +116,7 @@ public class LevelTests
 		s.Execute("click IngameMenuPause_button2");
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Contains("HUD_menuplane0 \"3X\"", Engine.Screen());
+		Assert.InRange(Named("HUD_menuplane5").renderer.material.GetFloat("_Cutoff"), 0.5f, 0.995f); // the time bar's fill runs down from 1
 		for (int i = 0; i < 3; i++) Throw(s, 0);
 		s.Execute("click IngameMenuEndResult_button8");
 		s.Execute("wait 1");

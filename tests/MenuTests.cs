@@ -100,7 +100,7 @@ public class MenuTests
 		Assert.Equal(2, Count(After(grid, "Quest01"), "[RewardStar]"));
 		Assert.Equal(3, Count(After(grid, "Quest02"), "[NoRewardStar]"));
 		Assert.Equal(10, Count(grid, "[LockIcon]"));
-		Go(s, "QuestMenu_button5", "InfoBox_button21");
+		Go(s, "QuestMenu_button5", "InfoBox_button22");
 		Assert.Equal("Level1_Quest2", Application.loadedLevelName);
 	}
 
@@ -125,12 +125,12 @@ public class MenuTests
 		s.Execute("wait 0.5");
 		string box = Engine.Screen();
 		Assert.Contains("InfoBox/InfoBox_menuplane3 \"" + Language.Get("QUEST_OFFICE01_MISSION_01_TXT") + "\"", box);
-		foreach (var shown in new[] { "menuplane6 \"3\"", "menuplane7 \"20\"", "menuplane8 [StarFull]", "menuplane10 \"00:30\"", "menuplane11 \"00:40\"",
-			"menuplane12 [StarEmpty]", "menuplane14 \"50%\"", "menuplane15 \"80%\"", "menuplane16 [StarFull]", "menuplane18 \"-\"", "menuplane19 [RuleOff]" })
+		foreach (var shown in new[] { "button5 \"Reach 3 Points to win\"", "menuplane7 \"3\"", "menuplane8 \"20\"", "menuplane9 [StarFull]", "menuplane11 \"00:30\"", "menuplane12 \"00:40\"",
+			"menuplane13 [StarEmpty]", "menuplane15 \"50%\"", "menuplane16 \"80%\"", "menuplane17 [StarFull]", "menuplane19 \"-\"", "menuplane20 [RuleOff]" })
 			Assert.Contains("InfoBox/InfoBox_" + shown, box);
 		Assert.DoesNotContain("\"In a row\"", box);
-		box = Go(s, "InfoBox_button22", "QuestMenu_button7");
-		Assert.Contains("InfoBox/InfoBox_menuplane19 [RuleOn]", box);
+		box = Go(s, "InfoBox_button23", "QuestMenu_button7");
+		Assert.Contains("InfoBox/InfoBox_menuplane20 [RuleOn]", box);
 		Assert.Contains("\"In a row\"", box);
 		Assert.Contains(Language.Get("QUEST_OFFICE01_MISSION_04_TXT"), box);
 	}
