@@ -76,20 +76,10 @@ namespace Host
 		/// <summary>The launcher with its lane nodes, power scale, paper ball, stand-in ball and pile.</summary>
 		static void Launcher(int lanes)
 		{
-			var root = Build.Obj("Lanes");
-			for (int i = 0; i < lanes; i++) Build.Obj("LaneNode0" + i, root, 0, RimY, LaneZ(i)).Add<LaneNode>();
-			var scale = Build.Obj("PowerScale", null, 0.6f, 1.2f, 0.2f);
 			var launcher = Build.Obj("BallLauncher", null, 0, LaunchY, 0);
 			launcher.transform.rotation = Quaternion.Euler(-25, 0, 90);
 			launcher.Add<MeshRenderer>(r => r.sharedMaterial = Build.Mat("PowerArrow"));
-			launcher.Add<LaneDataContainerLinear>(l => l.arrHitPoint = new List<Transform>());
-			launcher.Add<PlaceArrowScaleLines>(p =>
-			{
-				p.bottom = Build.Obj("ScaleBottom", scale).transform;
-				p.top = Build.Obj("ScaleTop", scale, 0, 0, 1).transform;
-				p.scaleLinePrefab = Build.Prefab(() => { var l = Build.Obj("ScaleLine"); l.Add<MeshRenderer>(); return l; });
-			});
-			launcher.Add<Aim_MouseMovement>();
+			LinearLanes(launcher, lanes);
 			launcher.Add<BallLauncher>(b => b.goPaperBallPrefab = Ball("PaperBall"));
 			var standin = Build.Obj("PaperballStandin", null, 0.3f, 1.3f, 0.2f);
 			standin.tag = "PaperballStandin";
@@ -99,6 +89,22 @@ namespace Host
 			var inPile = new List<GameObject>();
 			for (int i = 1; i <= 20; i++) { var b = Build.Obj("PileBall" + i.ToString("00"), pile); b.Add<MeshRenderer>(); inPile.Add(b); }
 			pile.Add<PaperPile>(p => p.objectsInPile = inPile);
+		}
+
+		/// <summary>A launcher's lanes: their nodes on the bins' rim line, the power scale and the aim.</summary>
+		static void LinearLanes(GameObject launcher, int lanes)
+		{
+			var root = Build.Obj("Lanes");
+			for (int i = 0; i < lanes; i++) Build.Obj("LaneNode0" + i, root, 0, RimY, LaneZ(i)).Add<LaneNode>();
+			var scale = Build.Obj("PowerScale", null, 0.6f, 1.2f, 0.2f);
+			launcher.Add<LaneDataContainerLinear>(l => l.arrHitPoint = new List<Transform>());
+			launcher.Add<PlaceArrowScaleLines>(p =>
+			{
+				p.bottom = Build.Obj("ScaleBottom", scale).transform;
+				p.top = Build.Obj("ScaleTop", scale, 0, 0, 1).transform;
+				p.scaleLinePrefab = Build.Prefab(() => { var l = Build.Obj("ScaleLine"); l.Add<MeshRenderer>(); return l; });
+			});
+			launcher.Add<Aim_MouseMovement>();
 		}
 
 		static GameObject Ball(string name)

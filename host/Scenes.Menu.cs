@@ -239,7 +239,7 @@ namespace Host
 		/// <summary>A menu element: its part list set as the scene file would, listed among the menu's parts.</summary>
 		static T Part<T>(GameObject menu, GameObject go, Action<T> init = null) where T : BaseGUIObject
 		{
-			var part = go.Add<T>(p => { p.menuParts = new List<GameObject>(); init?.Invoke(p); });
+			var part = go.Gui<T>(init);
 			if (menu != null) menu.GetComponent<GUIMenu>().menuParts.Add(go);
 			return part;
 		}

@@ -55,20 +55,10 @@ namespace Host
 					return;
 				}
 				// Lane 0 falls into the bin, lane 1 beyond it.
-				var lanes = Build.Obj("Lanes");
-				for (int i = 0; i < 2; i++) Build.Obj("LaneNode0" + i, lanes, 0, RimY, LaneZ(i)).Add<LaneNode>();
-				var scale = Build.Obj("PowerScale", null, 0.6f, 1.2f, 0.2f);
 				// Aim_MouseMovement turns it 45 degrees up at its start, and the drag launcher's first reset
 				// of it once more.
 				launcher.transform.rotation = Quaternion.Euler(name == "WindRangeAim" ? -25 : -70, 0, 90);
-				launcher.Add<LaneDataContainerLinear>(l => l.arrHitPoint = new List<Transform>());
-				launcher.Add<PlaceArrowScaleLines>(p =>
-				{
-					p.bottom = Build.Obj("ScaleBottom", scale).transform;
-					p.top = Build.Obj("ScaleTop", scale, 0, 0, 1).transform;
-					p.scaleLinePrefab = Build.Prefab(() => { var l = Build.Obj("ScaleLine"); l.Add<MeshRenderer>(); return l; });
-				});
-				launcher.Add<Aim_MouseMovement>();
+				LinearLanes(launcher, 2);
 				if (name == "WindRangeAim") launcher.Add<PaperBall_Aim_Emitter_Linear>(e => { e.bActive = true; e.goPaperBallPrefab = ball; });
 				else launcher.Add<PaperBall_MouseDrag_Emitter_Linear>(e => { e.bActive = true; e.goPaperBallPrefab = ball; });
 			});

@@ -3,41 +3,15 @@
 // the rules they rest on: the top ten insertion, the server's answers, cycling, the error messages.
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
 using System.Net.Http;
-using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
 public class HighscoreTests
 {
-	/// <summary>The stand-in highscore server as its own process (its dll is copied beside the tests); killed on Dispose.</summary>
-	sealed class Server : IDisposable
-	{
-		readonly Process process;
-		public readonly string Url;
-		public Server()
-		{
-			int port = FreePort();
-			process = Process.Start(new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "HighscoreServer.dll") + "\" --port " + port) { RedirectStandardOutput = true, UseShellExecute = false });
-			while (!process.StandardOutput.ReadLine().StartsWith("listening on")) { }
-			Url = "http://127.0.0.1:" + port + "/php/highscore.php";
-		}
-		public void Dispose() { process.Kill(); process.WaitForExit(); }
-	}
-
-	static int FreePort()
-	{
-		var listener = new TcpListener(IPAddress.Loopback, 0);
-		listener.Start();
-		int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-		listener.Stop();
-		return port;
-	}
-	static string ClosedUrl() { return "http://127.0.0.1:" + FreePort() + "/php/highscore.php"; }
+	static string ClosedUrl() { return "http://127.0.0.1:" + HighscoreServer.FreePort() + "/php/highscore.php"; }
 
 	/// <summary>A form post to the server, as the game sends them.</summary>
 	static string Post(string url, params string[] fields)
@@ -95,7 +69,7 @@ public class HighscoreTests
 	[Fact]
 	public void EndlessGameRunsOnItsTimeEachHitAddsTimeAndATypedNameEntersTheLocalTopTen()
 	{
-		using (var server = new Server())
+		using (var server = new HighscoreServer())
 		{
 			string dir = World.Fresh();
 			Seed(5, 3, 1, 1, 1, 1, 1, 1, 1, 1);
@@ -127,7 +101,7 @@ public class HighscoreTests
 	[Fact]
 	public void OnlineViewListsByDifficultyAndDayTakesANameAndSaysWhenTheServerIsGone()
 	{
-		using (var server = new Server())
+		using (var server = new HighscoreServer())
 		{
 			Post(server.Url, "option", "save", "playername", "Ann", "level", "1", "score", "4");
 			Post(server.Url, "option", "save", "playername", "Cid", "level", "2", "score", "9");
@@ -192,7 +166,7 @@ public class HighscoreTests
 	[Fact]
 	public void ServerAnswersAreParsedIntoSavesListsOnlineStateAndPlaces()
 	{
-		using (var server = new Server())
+		using (var server = new HighscoreServer())
 		{
 			World.Fresh();
 			var online = new GameObject("HighscoreOnline").AddComponent<HighscoreOnline>();
@@ -239,7 +213,7 @@ public class HighscoreTests
 	[Fact]
 	public void NameBoxSaysWhenTheNameIsEmptyOrBlacklistedOrTheServerCannotBeReached()
 	{
-		using (var server = new Server())
+		using (var server = new HighscoreServer())
 		{
 			var s = NameBox(server.Url);
 			s.Execute("click ModalBoxEnterName_button3");

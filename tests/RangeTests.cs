@@ -2,11 +2,8 @@
 // into the host as a player would; then the rules of the target's point bands and of the skill shot.
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
@@ -53,15 +50,10 @@ public class RangeTests
 		var logged = new List<string>();
 		Action<string> log = logged.Add;
 		Debug.Logged += log;
-		var free = new TcpListener(IPAddress.Loopback, 0);
-		free.Start();
-		int port = ((IPEndPoint)free.LocalEndpoint).Port;
-		free.Stop();
-		var server = Process.Start(new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "HighscoreServer.dll") + "\" --port " + port) { RedirectStandardOutput = true, UseShellExecute = false });
+		var server = new HighscoreServer();
 		try
 		{
-			server.StandardOutput.ReadLine();
-			string url = "http://127.0.0.1:" + port + "/php/highscore.php";
+			string url = server.Url;
 			var form = new WWWForm();
 			form.AddField("option", "save"); form.AddField("playername", "Ann"); form.AddField("level", "1"); form.AddField("score", "42");
 			new WWW(url, form);
@@ -90,7 +82,7 @@ public class RangeTests
 			Assert.Equal("MainMenuTest", Application.loadedLevelName);
 			Assert.DoesNotContain("effect ", Engine.Screen());
 		}
-		finally { Debug.Logged -= log; server.Kill(); server.WaitForExit(); }
+		finally { Debug.Logged -= log; server.Dispose(); }
 	}
 
 	[Theory]

@@ -1,8 +1,10 @@
-// Test helpers: a fresh player with its own save folder, and the host run in-process or as its
-// own process (for what must survive a restart).
+// Test helpers: a fresh player with its own save folder, the host run in-process or as its own
+// process (for what must survive a restart), and the stand-in highscore server.
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
@@ -44,5 +46,29 @@ public static class World
 			p.WaitForExit();
 			return text;
 		}
+	}
+}
+
+/// <summary>The stand-in highscore server as its own process (its dll is copied beside the tests); killed on Dispose.</summary>
+public sealed class HighscoreServer : IDisposable
+{
+	readonly Process process;
+	public readonly string Url;
+	public HighscoreServer()
+	{
+		int port = FreePort();
+		process = Process.Start(new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "HighscoreServer.dll") + "\" --port " + port) { RedirectStandardOutput = true, UseShellExecute = false });
+		while (!process.StandardOutput.ReadLine().StartsWith("listening on")) { }
+		Url = "http://127.0.0.1:" + port + "/php/highscore.php";
+	}
+	public void Dispose() { process.Kill(); process.WaitForExit(); }
+
+	public static int FreePort()
+	{
+		var listener = new TcpListener(IPAddress.Loopback, 0);
+		listener.Start();
+		int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+		listener.Stop();
+		return port;
 	}
 }
