@@ -13,8 +13,7 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public bool loop, mute, playOnAwake = true;
-		public float volume = 1f;
+		public bool loop, mute;
 		float startTime = -1f;
 
 		// The screen text lists what is heard: each playing, unmuted source.

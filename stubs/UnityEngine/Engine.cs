@@ -39,7 +39,7 @@ namespace UnityEngine
 		/// <summary>Set by Application.Quit.</summary>
 		public static bool QuitRequested;
 
-		class InvokeEntry { public MonoBehaviour owner; public string method; public float time, repeat; }
+		class InvokeEntry { public MonoBehaviour owner; public string method; public float time; }
 
 		// ---------- host side ----------
 
@@ -90,7 +90,7 @@ namespace UnityEngine
 			Time.Reset();
 			Input.Reset();
 			GUI.Reset();
-			UnityEngine.Screen.SetResolution(1024, 768, false);
+			UnityEngine.Screen.Reset();
 			QualitySettings.SetQualityLevel(2, true);
 		}
 
@@ -125,15 +125,13 @@ namespace UnityEngine
 			Input.DeliverMouse();
 			RunStarts();
 			Broadcast("Update");
-			StepCoroutines(false);
+			StepCoroutines();
 			StepInvokes();
 			Broadcast("LateUpdate");
 			GUIBegin?.Invoke();
 			Broadcast("OnGUI");
 			GUIEnd?.Invoke();
-			StepCoroutines(true);
 			StepDestroyQueue();
-			Time.frameCount++;
 			if (pendingLevel != null && pendingFrames-- <= 0)
 			{
 				string level = pendingLevel;
@@ -368,7 +366,7 @@ namespace UnityEngine
 			if (w != null) co.resumeTime = Time.time + w.seconds;
 		}
 
-		static void StepCoroutines(bool endOfFrame)
+		static void StepCoroutines()
 		{
 			foreach (var co in coroutines.ToArray())
 			{
@@ -376,9 +374,7 @@ namespace UnityEngine
 				if (co.owner.destroyed || !co.owner.gameObject.activeFlag) { coroutines.Remove(co); continue; }
 				object w = co.waitingFor;
 				bool ready;
-				if (w is WaitForEndOfFrame) ready = endOfFrame;
-				else if (endOfFrame) ready = false;
-				else if (w is WaitForSeconds) ready = Time.time >= co.resumeTime;
+				if (w is WaitForSeconds) ready = Time.time >= co.resumeTime;
 				else if (w is Coroutine) ready = ((Coroutine)w).done;
 				else if (w is AsyncOperation) ready = ((AsyncOperation)w).isDone;
 				else if (w is WWW) ready = ((WWW)w).isDone;
@@ -389,19 +385,17 @@ namespace UnityEngine
 
 		internal static void StopCoroutines(MonoBehaviour owner, string name)
 		{
-			foreach (var co in coroutines.Where(c => c.owner == owner && (name == null || c.methodName == name)).ToArray())
+			foreach (var co in coroutines.Where(c => c.owner == owner && c.methodName == name).ToArray())
 			{
 				co.done = true;
 				coroutines.Remove(co);
 			}
 		}
 
-		internal static void AddInvoke(MonoBehaviour owner, string method, float delay, float repeat)
+		internal static void AddInvoke(MonoBehaviour owner, string method, float delay)
 		{
-			invokes.Add(new InvokeEntry { owner = owner, method = method, time = Time.time + delay, repeat = repeat });
+			invokes.Add(new InvokeEntry { owner = owner, method = method, time = Time.time + delay });
 		}
-		internal static void CancelInvoke(MonoBehaviour owner, string method) { invokes.RemoveAll(i => i.owner == owner && (method == null || i.method == method)); }
-		internal static bool IsInvoking(MonoBehaviour owner, string method) { return invokes.Any(i => i.owner == owner && i.method == method); }
 
 		static void StepInvokes()
 		{
@@ -409,7 +403,7 @@ namespace UnityEngine
 			{
 				if (i.owner.destroyed) { invokes.Remove(i); continue; }
 				if (Time.time < i.time || !invokes.Contains(i)) continue;
-				if (i.repeat > 0) i.time += i.repeat; else invokes.Remove(i);
+				invokes.Remove(i);
 				if (i.owner.gameObject.activeFlag) Invoke(i.owner, i.method, null, false, false);
 			}
 		}

@@ -46,8 +46,6 @@ namespace UnityEngine
 			get { return activeFlag; }
 			set { Engine.SetActive(this, value); }
 		}
-		public bool activeSelf { get { return activeFlag; } }
-		public void SetActive(bool value) { Engine.SetActive(this, value); }
 		public void SetActiveRecursively(bool state)
 		{
 			foreach (Transform child in transform) child.gameObject.SetActiveRecursively(state);
@@ -108,14 +106,7 @@ namespace UnityEngine
 			return c;
 		}
 
-		public void SendMessage(string methodName) { Engine.Send(this, methodName, null, false, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, object value) { Engine.Send(this, methodName, value, true, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { Engine.Send(this, methodName, value, true, options); }
-		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			Engine.Send(this, methodName, value, value != null, options);
-			foreach (Transform child in transform) child.gameObject.BroadcastMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
-		}
 
 		public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
 		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }

@@ -34,7 +34,6 @@ namespace UnityEngine
 		public static void Destroy(Object obj, float t) { Engine.Destroy(obj, t); }
 		public static void DestroyObject(Object obj) { Engine.Destroy(obj, 0f); }
 		public static void DestroyObject(Object obj, float t) { Engine.Destroy(obj, t); }
-		public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
 
 		public static void DontDestroyOnLoad(Object target)
 		{
@@ -51,11 +50,9 @@ namespace UnityEngine
 			return typed;
 		}
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-		public static T[] FindObjectsOfType<T>() where T : Object { return Engine.FindObjects(typeof(T)).Cast<T>().ToArray(); }
 
 		public static Object Instantiate(Object original) { return Clone(original, null, null); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Clone(original, position, rotation); }
-		public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null, null); }
 
 		static Object Clone(Object original, Vector3? position, Quaternion? rotation)
 		{

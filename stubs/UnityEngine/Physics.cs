@@ -78,9 +78,6 @@ namespace UnityEngine
 	public class Collision
 	{
 		public Collider collider { get; internal set; }
-		public GameObject gameObject { get { return collider.gameObject; } }
-		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
-		public Vector3 relativeVelocity { get; internal set; }
 	}
 
 	public static class Physics
@@ -122,8 +119,8 @@ namespace UnityEngine
 					if (other != null && !other.isKinematic) other.velocity += relative;
 					if (contacts.Add(new KeyValuePair<Collider, Collider>(touching, solid)))
 					{
-						Engine.Message(body.gameObject, "OnCollisionEnter", new Collision { collider = solid, relativeVelocity = relative });
-						Engine.Message(solid.gameObject, "OnCollisionEnter", new Collision { collider = touching, relativeVelocity = -relative });
+						Engine.Message(body.gameObject, "OnCollisionEnter", new Collision { collider = solid });
+						Engine.Message(solid.gameObject, "OnCollisionEnter", new Collision { collider = touching });
 					}
 				}
 			}

@@ -16,15 +16,16 @@ namespace UnityEngine
 
 		public static int width { get; private set; } = 1024;
 		public static int height { get; private set; } = 768;
-		public static bool fullScreen { get; private set; }
 		public static bool lockCursor { get; set; }
 		public static bool showCursor { get; set; } = true;
 		public static Resolution[] resolutions { get { return (Resolution[])modes.Clone(); } }
 		public static Resolution currentResolution { get { return modes[modes.Length - 1]; } }
 
+		internal static void Reset() { width = 1024; height = 768; }
+
 		public static void SetResolution(int w, int h, bool full)
 		{
-			width = w; height = h; fullScreen = full;
+			width = w; height = h;
 			Debug.Log("Screen.SetResolution " + w + "x" + h + (full ? " fullscreen" : " windowed"));
 		}
 	}

@@ -13,7 +13,6 @@ namespace UnityEngine
 		public static float fixedDeltaTime { get { return Engine.FrameTime; } }
 		public static float realtimeSinceStartup { get; private set; }
 		public static float timeSinceLevelLoad { get { return time - levelLoadTime; } }
-		public static int frameCount { get; internal set; }
 		public static float timeScale
 		{
 			get { return scale; }
@@ -29,7 +28,7 @@ namespace UnityEngine
 
 		internal static void Reset()
 		{
-			scale = 1f; time = 0; deltaTime = 0; realtimeSinceStartup = 0; levelLoadTime = 0; frameCount = 0;
+			scale = 1f; time = 0; deltaTime = 0; realtimeSinceStartup = 0; levelLoadTime = 0;
 		}
 	}
 }

@@ -239,7 +239,7 @@ namespace pumpkin.display
 
 		internal void close() { live.Remove(this); }
 
-		bool shown { get { return owner != null && owner.enabled && owner.gameObject.activeSelf; } }
+		bool shown { get { return owner != null && owner.enabled && owner.gameObject.active; } }
 
 		public DisplayObject getObjectUnderPoint(Vector2 point)
 		{
