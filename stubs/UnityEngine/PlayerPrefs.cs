@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.PlayerPrefs (the Unity engine is not available here): kept in the file
-// PlayerPrefs.txt under persistentDataPath, one key<TAB>type<TAB>value per line.
+// PlayerPrefs.txt under persistentDataPath, one key<TAB>value per line.
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
