@@ -117,10 +117,8 @@ namespace UnityEngine
 			RunStarts();
 			if (Time.deltaTime > 0)
 			{
-				Time.inFixed = true;
 				PhysicsStep?.Invoke(Time.deltaTime);
 				Broadcast("FixedUpdate");
-				Time.inFixed = false;
 			}
 			Input.DeliverMouse();
 			RunStarts();
@@ -289,7 +287,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>Sends a message to every running behaviour that has it.</summary>
-		public static void Broadcast(string message)
+		static void Broadcast(string message)
 		{
 			foreach (var mb in Behaviours())
 				if (Runs(mb) && mb.started) Invoke(mb, message, null, false, false);

@@ -5,7 +5,6 @@ namespace UnityEngine
 	public static class Time
 	{
 		static float scale = 1f;
-		internal static bool inFixed;
 		internal static float levelLoadTime;
 
 		public static float time { get; private set; }
