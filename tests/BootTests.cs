@@ -80,4 +80,27 @@ public class BootTests
 		transit.SetQuest(quest);
 		SingletonBootstrap.singletonTransit = transit;
 	}
+
+	[Fact]
+	public void MissingSaveFileIsWrittenCleanAndSettingsKeepAnotherScheme()
+	{
+		string dir = World.Fresh();
+		var data = Data();
+		var helper = new GameObject("Helper").AddComponent<BaseHelperObject>();
+		SingletonTestTransit(1, 0);
+		helper.GetPlayerSaveData();
+		helper.SaveUserData(5, 6, 5, 1, 20f);
+		helper.GetSettingsData();
+		helper.SaveSettings(Powersource.PowerbyHoldAndSinus);
+		File.Delete(Path.Combine(dir, "Player_Data_Level_1.xml"));
+
+		Engine.Reset();
+		Application.persistentDataPath = dir;
+		var again = Data();
+		Assert.True(File.Exists(Path.Combine(dir, "Player_Data_Level_1.xml")));
+		Assert.Equal(12, again.playerDataList[0].Count);
+		Assert.All(again.playerDataList[0], q => Assert.Equal(0, q.ShotsAmount));
+		Assert.Equal(5, again.GetPlayerSaveDataForQuestInLevel(0, 1).Highscore);
+		Assert.Equal(Powersource.PowerbyHoldAndSinus, again.GetUserSettings().ControlScheme);
+	}
 }
