@@ -53,6 +53,8 @@ namespace Host
 			DataObject();
 			Sounds();
 			Music();
+			// The size, window mode and quality chosen in the launcher.
+			Build.Obj("ResolutionByRegistry").Add<SetResolutionByRegistry>();
 			// MenuPlaneEnterExit plays its enter animation while the camera stands here.
 			var cameraAnimation = Overlays(MenuCamera(9, 1, 8)).Add<Animation>(a => a.playAutomatically = false);
 			var intro = Build.Text("Intro", null, "", 0, 3, 12);

@@ -11,8 +11,6 @@ namespace Host
 			Engine.RegisterScene("ConfigScreen", name =>
 			{
 				SwfCamera().Add<cursor_514_b>();
-				// Starts before the launcher: the saved size is applied, then the launcher sets its own 800x600 window.
-				Build.Obj("ResolutionByRegistry").Add<SetResolutionByRegistry>();
 				var view = Build.Obj("ConfigScreen");
 				view.Add<InteractiveMovieClipBehaviour>(m => m.swf = "swf/ConfigScreen.swf:ConfigScreen");
 				view.Add<ConfigScreenEvents>();

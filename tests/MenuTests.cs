@@ -54,6 +54,7 @@ public class MenuTests
 		Assert.Contains("ScreenWidth\t1280", prefs);
 		Assert.Contains("ScreenHeight\t720", prefs);
 		Assert.Contains("LanguageCode\tDE", prefs);
+		Assert.Contains("QualityLevel\t1", prefs);
 		string again = World.RunHost(dir, "load ConfigScreenWinMac\nscreen\n");
 		Assert.Contains("Intro \"Wirf Papierbälle", again);
 	}

@@ -48,12 +48,20 @@ public class SwfTests
 		Assert.Equal(new[] { "1600", "900", "1", "FR", "1" }, new[] { "ScreenWidth", "ScreenHeight", "ScreenWindowed", "LanguageCode", "QualityLevel" }
 			.Select(k => k == "LanguageCode" ? PlayerPrefs.GetString(k) : PlayerPrefs.GetInt(k).ToString()));
 
-		Assert.NotNull(At(Screen("swfclick " + C + "buttonstart_mc"), C + "loading_mc/FR_loading"));
-		session.Execute("frames 2");
+		string size = null;
+		System.Action<string> log = l => { if (l.StartsWith("Screen.SetResolution")) size = l; };
+		Debug.Logged += log;
+		try
+		{
+			Assert.NotNull(At(Screen("swfclick " + C + "buttonstart_mc"), C + "loading_mc/FR_loading"));
+			session.Execute("frames 2");
+		}
+		finally { Debug.Logged -= log; }
 		Assert.Equal("MainMenuTest", Application.loadedLevelName);
+		Assert.Equal("Screen.SetResolution 1600x900 windowed", size);
+		Assert.Equal(1, QualitySettings.GetQualityLevel());
 
 		string again = World.RunHost(dir, "screen\nquit\n");
-		Assert.Contains("Screen.SetResolution 1600x900 windowed", again);
 		Assert.Contains(C + "FR_text/start_mc/txt at 570,532 \"JOUER\"", again);
 		Assert.Contains(C + "ch_window at", again);
 	}

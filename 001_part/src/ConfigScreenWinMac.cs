@@ -59,6 +59,7 @@ public class ConfigScreenWinMac : MonoBehaviour
 			if (GUILayout.Button(names[i])) 
 			{
 				QualitySettings.SetQualityLevel(i, true);
+				PlayerPrefs.SetInt("QualityLevel", i);
 			}
 		}
 		GUILayout.EndHorizontal();	
