@@ -354,7 +354,7 @@ namespace Host
 				bar.Gui<Info3DLerpScale>();
 				parts.Add(bar);
 				var fill = Build.Obj("TimeFill", m, 0, 0.75f, 0.01f);
-				fill.Add<MeshRenderer>();
+				fill.Add<MeshRenderer>().material = Build.Mat("TimeFill");
 				fill.Gui<Info3DLerpMat>();
 				parts.Add(fill);
 			});

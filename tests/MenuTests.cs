@@ -134,6 +134,12 @@ public class MenuTests
 		Assert.Contains("InfoBox/InfoBox_menuplane20 [RuleOn]", box);
 		Assert.Contains("\"In a row\"", box);
 		Assert.Contains(Language.Get("QUEST_OFFICE01_MISSION_04_TXT"), box);
+		box = Go(s, "InfoBox_button23", "QuestMenu_button6");
+		Assert.Contains("InfoBox/InfoBox_menuplane15 \"60%\"", box);
+		Assert.Contains("InfoBox/InfoBox_button22 \"Play\"", box);
+		s.Execute("click InfoBox_button22");
+		s.Execute("wait 2");
+		Assert.Contains("HUD/HUD_menuplane5 [TimeFill]", Engine.Screen());
 	}
 
 	[Fact]

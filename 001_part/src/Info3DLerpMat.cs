@@ -71,7 +71,7 @@ public class Info3DLerpMat : BaseGUIReaderObject {
 	{
 		base.CreateMyAssets();
 		
-		renderer.enabled = false;
+		renderer.enabled = GetIsMeActive();
 		
 		bIsEndlessGame = SingletonBootstrap.GetSingletonTransit().GetIsEndlessGame();
 		

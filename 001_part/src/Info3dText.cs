@@ -90,7 +90,7 @@ public class Info3DText : BaseGUIReaderObject
 
             if (infoToShow == InfoTextType.GoalAim)
             {
-				tShowInfo = baseHelper.GetFixedFloatsTwoCharactersAfterComma( baseHelper.GetQuestData().AccuracyPercentage) * 100 + "%";
+				tShowInfo = Mathf.Round(baseHelper.GetFixedFloatsTwoCharactersAfterComma( baseHelper.GetQuestData().AccuracyPercentage) * 100) + "%";
             }
             else if (infoToShow == InfoTextType.GoalScore)
             {
@@ -117,7 +117,7 @@ public class Info3DText : BaseGUIReaderObject
             }
             else if (infoToShow == InfoTextType.UserAim)
             {
-                tShowInfo = ((baseHelper.GetFixedFloatsTwoCharactersAfterComma((float)baseHelper.GetPlayerSaveData().ShotsHit / (float)baseHelper.GetPlayerSaveData().ShotsAmount) * 100) + "%");
+                tShowInfo = (Mathf.Round(baseHelper.GetFixedFloatsTwoCharactersAfterComma((float)baseHelper.GetPlayerSaveData().ShotsHit / (float)baseHelper.GetPlayerSaveData().ShotsAmount) * 100) + "%");
             }
             else if (infoToShow == InfoTextType.UserScore)
             {
@@ -162,7 +162,7 @@ public class Info3DText : BaseGUIReaderObject
             }
             else if (infoToShow == InfoTextType.SessionAim && tSessionPlayerData != null)
             {
-                tShowInfo = (baseHelper.GetFixedFloatsTwoCharactersAfterComma(tSessionPlayerData.GetNumberOfHits() / (float)tSessionPlayerData.GetNumberOfBalls()) * 100) + "%";
+                tShowInfo = Mathf.Round(baseHelper.GetFixedFloatsTwoCharactersAfterComma(tSessionPlayerData.GetNumberOfHits() / (float)tSessionPlayerData.GetNumberOfBalls()) * 100) + "%";
             }
             else if (infoToShow == InfoTextType.SessionScore && tSessionPlayerData != null)
             {
@@ -192,7 +192,7 @@ public class Info3DText : BaseGUIReaderObject
             }
             else if (infoToShow == InfoTextType.EndSessionAim && tSessionPlayerData != null)
             {
-                tShowInfo = (baseHelper.GetFixedFloatsTwoCharactersAfterComma(tSessionPlayerData.GetNumberOfHits() / (float)tSessionPlayerData.GetNumberOfBalls()) * 100) + "%";
+                tShowInfo = Mathf.Round(baseHelper.GetFixedFloatsTwoCharactersAfterComma(tSessionPlayerData.GetNumberOfHits() / (float)tSessionPlayerData.GetNumberOfBalls()) * 100) + "%";
             }
             else if (infoToShow == InfoTextType.EndSessionScore && tSessionPlayerData != null)
             {
