@@ -6,6 +6,7 @@
 // falls into bin i, flown as the physics stand-in flies it.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
 
@@ -16,6 +17,12 @@ namespace Host
 		public const float LaunchY = 1.5f, RimY = 0.6f, SideYaw = 12f, PropYaw = 20f;
 		public const int RabbitLevel = 2, RabbitQuest = 6, PlaceableLevel = 1, PlaceableQuest = 8;
 		static readonly Vector3 GuiRoot = new Vector3(0, 1.8f, -0.5f);
+
+		// A bin out of play shows as closed: its model stands over the opening.
+		static Scenes()
+		{
+			Engine.ScreenProviders.Add(() => Engine.LiveObjects().Where(g => g.name == "BinModel" && g.transform.localPosition.y > 0).Select(g => Engine.PathOf(g) + " closed"));
+		}
 
 		static void RegisterLevel()
 		{
@@ -138,7 +145,8 @@ namespace Host
 			return bins;
 		}
 
-		/// <summary>A bin: a trigger from the floor to the rim, its score texts and a model that falls and stands up.</summary>
+		/// <summary>A bin: a trigger from the floor to the rim, its score texts and a solid model that
+		/// stands up over the opening (out of play) and falls down under the floor (in play).</summary>
 		static GameObject Bin(string name, float x, float z)
 		{
 			Func<string, GameObject> text = n => Build.Prefab(() =>
@@ -150,9 +158,14 @@ namespace Host
 			var bin = Build.Obj(name, null, x, 0, z);
 			bin.Add<BoxCollider>(c => { c.isTrigger = true; c.center = new Vector3(0, RimY / 2, 0); c.size = new Vector3(0.8f, RimY, 0.8f); });
 			bin.Add<TriggerZone>(t => { t.TextEffectPrefabNormal = text("ScoreTextNormal"); t.TextEffectPrefabEndless = text("ScoreTextEndless"); t.EventToReport = GameEvent.Hit; });
-			var model = Build.Obj("BinModel", bin);
+			var model = Build.Obj("BinModel", bin, 0, -0.1f, 0);
 			model.Add<MeshRenderer>();
-			model.Add<Animation>(a => a.clips = new[] { Build.Clip("BinStandUp", 0.25f, WrapMode.ClampForever), Build.Clip("BinFallDown", 0.25f, WrapMode.ClampForever) });
+			model.Add<BoxCollider>(c => c.size = new Vector3(0.8f, 0.1f, 0.8f));
+			var standUp = Build.Clip("BinStandUp", 0.25f, WrapMode.ClampForever);
+			standUp.localPosition = new Vector3(0, RimY + 0.05f, 0);
+			var fallDown = Build.Clip("BinFallDown", 0.25f, WrapMode.ClampForever);
+			fallDown.localPosition = model.transform.localPosition;
+			model.Add<Animation>(a => a.clips = new[] { standUp, fallDown });
 			return bin;
 		}
 

@@ -96,6 +96,10 @@ public class LevelTests
 		Application.persistentDataPath = dir;
 		var saved = Host.Scenes.DataObject().GetComponent<XmlDataManager>().GetPlayerSaveDataForQuestInLevel(0, 0);
 		Assert.Equal(new[] { 3, 4, 1 }, new[] { saved.ShotsHit, saved.ShotsAmount, saved.ShotsMissed });
+
+		s = Play("Level1_Quest2"); // five balls into one bin, each on the ones lying there
+		for (int i = 0; i < 5; i++) Throw(s, 0);
+		Assert.Contains("\"Quest complete!\"", Engine.Screen());
 	}
 
 	[Fact]
@@ -181,11 +185,24 @@ public class LevelTests
 		s.Execute("wait 5");
 		Assert.NotEqual(before, Named("Bin00").transform.position);
 
-		s = Play("Level1_Quest11");
+		s = Play("Level1_Quest6"); // every bin: a hit bin is closed until the quest is won
+		Throw(s, 0);
+		Throw(s, 0);
+		Assert.Equal(new[] { 1, 1 }, new[] { Find<SessionPlayerData>().GetNumberOfHits(), Find<SessionPlayerData>().GetNumberOfMisses() });
+		Assert.Contains("Bin00/BinModel closed", Engine.Screen());
+		Throw(s, 1);
+		Throw(s, 2);
+		Assert.Contains("\"Quest complete!\"", Engine.Screen());
+
+		s = Play("Level1_Quest11"); // every bin in a row: a miss opens all bins again
 		Throw(s, 0);
 		Assert.True(Named("Bin00").transform.GetChild(0).animation["BinStandUp"].enabled);
 		Throw(s, 0, 30);
 		Assert.True(Named("Bin00").transform.GetChild(0).animation["BinFallDown"].enabled);
+		Assert.DoesNotContain("closed", Engine.Screen());
+		Throw(s, 0);
+		Assert.Contains("Bin00/BinModel closed", Engine.Screen());
+		Assert.Equal(1, Find<SessionPlayerData>().GetNumberOfHits());
 
 		s = Play("Level2_Quest6");
 		Func<string> down = () => Engine.LiveObjects().Single(g => g.name == "BinModel" && g.animation["BinFallDown"].enabled).transform.parent.name;

@@ -2,7 +2,9 @@
 // world-aligned boxes, bodies move by velocity and gravity each fixed step, overlaps with a
 // trigger give OnTriggerEnter once, OnTriggerStay each step and OnTriggerExit to both sides; a
 // body that would move into a solid collider gets OnCollisionEnter on both sides and stops there,
-// handing its velocity to the other collider's free (non-kinematic) body, which wakes up.
+// handing its velocity to the other collider's free (non-kinematic) body, which wakes up. Bodies
+// under gravity pass through each other (balls lying in a bin don't hold the next one above it);
+// a body held without gravity is knocked on.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -108,7 +110,7 @@ namespace UnityEngine
 				Vector3 before = body.transform.position;
 				body.transform.position = before + body.velocity * dt;
 				var own = all.Where(c => c && !c.isTrigger && c.attachedRigidbody == body).ToList();
-				foreach (var solid in all.Where(c => c && !c.isTrigger && !own.Contains(c) && !SameBody(c, own.FirstOrDefault() ?? c)))
+				foreach (var solid in all.Where(c => c && !c.isTrigger && !own.Contains(c) && !SameBody(c, own.FirstOrDefault() ?? c) && !(c.attachedRigidbody != null && c.attachedRigidbody.useGravity)))
 				{
 					var touching = own.FirstOrDefault(c => c.bounds.Intersects(solid.bounds));
 					if (touching == null) { contacts.RemoveWhere(p => p.Value == solid && own.Contains(p.Key)); continue; }
