@@ -1,8 +1,8 @@
 // Stand-in for Unity's Animation, AnimationState and AnimationClip (the Unity engine is not
 // available here): clips by name and length, states whose time runs on scaled time with their
-// speed (also backwards), Once and Loop wrapping, Play, Stop, Blend. A clip may carry a pose (local
-// position and rotation) that it moves its own object's transform to over its length, from where
-// the transform stood when it was played; the pose holds at the end. No other property is animated.
+// speed (also backwards), Once and Loop wrapping, Play, Stop, Blend. A clip may carry a local
+// position that it moves its own object's transform to over its length, from where the transform
+// stood when it was played; the position holds at the end. No other property is animated.
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -17,9 +17,8 @@ namespace UnityEngine
 	{
 		public float length;
 		public WrapMode wrapMode;
-		/// <summary>The pose the clip moves its object's transform to, if it has one.</summary>
+		/// <summary>The local position the clip moves its object's transform to, if it has one.</summary>
 		public Vector3? localPosition;
-		public Quaternion? localRotation;
 	}
 
 	public class AnimationState
@@ -31,7 +30,6 @@ namespace UnityEngine
 		public WrapMode wrapMode;
 		public AnimationBlendMode blendMode;
 		internal Vector3 fromPosition;
-		internal Quaternion fromRotation;
 		public float length { get { return clip.length; } }
 		public static implicit operator bool(AnimationState s) { return s != null; }
 		public float normalizedTime
@@ -90,7 +88,6 @@ namespace UnityEngine
 			state.enabled = true;
 			state.weight = 1f;
 			state.fromPosition = transform.localPosition;
-			state.fromRotation = transform.localRotation;
 			return true;
 		}
 		public void Blend(string animation, float targetWeight)
@@ -117,9 +114,8 @@ namespace UnityEngine
 			foreach (var s in States.Where(x => x.enabled))
 			{
 				s.time += dt * s.speed;
-				float t = s.length > 0 ? Mathf.Clamp01(s.time / s.length) : 1f;
-				if (s.clip.localPosition.HasValue) transform.localPosition = s.fromPosition + (s.clip.localPosition.Value - s.fromPosition) * t;
-				if (s.clip.localRotation.HasValue) transform.localRotation = Quaternion.Slerp(s.fromRotation, s.clip.localRotation.Value, t);
+				if (s.clip.localPosition.HasValue)
+					transform.localPosition = s.fromPosition + (s.clip.localPosition.Value - s.fromPosition) * (s.length > 0 ? Mathf.Clamp01(s.time / s.length) : 1f);
 				WrapMode mode = s.wrapMode != WrapMode.Default ? s.wrapMode : wrapMode;
 				bool past = s.speed >= 0 ? s.time >= s.length : s.time <= 0;
 				if (!past) continue;

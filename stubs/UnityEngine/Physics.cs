@@ -2,9 +2,9 @@
 // world-aligned boxes, bodies move by velocity and gravity each fixed step, overlaps with a
 // trigger give OnTriggerEnter once, OnTriggerStay each step and OnTriggerExit to both sides; a
 // body that would move into a solid collider gets OnCollisionEnter on both sides and stops there,
-// handing its velocity to the other collider's free (non-kinematic) body, which wakes up. Bodies
-// under gravity pass through each other (balls lying in a bin don't hold the next one above it);
-// a body held without gravity is knocked on.
+// handing its velocity to the other collider's free (non-kinematic) body, which wakes up. A moving
+// body passes through bodies under gravity (balls lying in a bin don't hold the next one above
+// the rim) and knocks on a body held without gravity.
 using System.Collections.Generic;
 using System.Linq;
 
