@@ -55,9 +55,9 @@ namespace Host
 					return;
 				}
 				// Lane 0 falls into the bin, lane 1 beyond it.
-				// Aim_MouseMovement turns it 45 degrees up at its start, and the drag launcher's first reset
-				// of it once more.
-				launcher.transform.rotation = Quaternion.Euler(name == "WindRangeAim" ? -25 : -70, 0, 90);
+				// Aim_MouseMovement turns it 45 degrees up at its start, and the drag launcher's reset of it
+				// turns it back.
+				launcher.transform.rotation = Quaternion.Euler(name == "WindRangeAim" ? -25 : 20, 0, 90);
 				LinearLanes(launcher, 2);
 				if (name == "WindRangeAim") launcher.Add<PaperBall_Aim_Emitter_Linear>(e => { e.bActive = true; e.goPaperBallPrefab = ball; });
 				else launcher.Add<PaperBall_MouseDrag_Emitter_Linear>(e => { e.bActive = true; e.goPaperBallPrefab = ball; });

@@ -150,16 +150,16 @@ public class HighscoreTests
 			var player = LevelTests.Find<SessionPlayerData>();
 			for (int i = 0; i < hits; i++) player.AddBall(true, 1);
 			var manager = LevelTests.Find<SessionManager>();
-			manager.userNameHighscore = "New";
+			manager.userNameHighscore = "Q&A";
 			manager.SaveDataIfWorthIt();
 			return Read(dir);
 		};
 		var first = save(9, new[] { 5, 3, 3, 2, 2, 1, 1, 1, 0, 0 });
-		Assert.Equal("New A B C D E F G H I", string.Join(" ", first.Select(h => h.Name)));
+		Assert.Equal("Q&A A B C D E F G H I", string.Join(" ", first.Select(h => h.Name)));
 		Assert.Equal(Enumerable.Range(1, 10), first.Select(h => h.Place));
 		Assert.Equal(new[] { 9, 2 }, new[] { first[0].Score, first[0].Level });
-		Assert.Equal("A B C New D E F G H I", string.Join(" ", save(3, new[] { 5, 3, 3, 2, 2, 1, 1, 1, 0, 0 }).Select(h => h.Name)));
-		Assert.Equal("A B C D E F G H I New", string.Join(" ", save(1, new[] { 5, 3, 3, 2, 2, 1, 1, 1, 1, 0 }).Select(h => h.Name)));
+		Assert.Equal("A B C Q&A D E F G H I", string.Join(" ", save(3, new[] { 5, 3, 3, 2, 2, 1, 1, 1, 0, 0 }).Select(h => h.Name)));
+		Assert.Equal("A B C D E F G H I Q&A", string.Join(" ", save(1, new[] { 5, 3, 3, 2, 2, 1, 1, 1, 1, 0 }).Select(h => h.Name)));
 		Assert.Equal("A B C D E F G H I J", string.Join(" ", save(1, new[] { 5, 3, 3, 2, 2, 1, 1, 1, 1, 1 }).Select(h => h.Name)));
 	}
 
@@ -227,5 +227,19 @@ public class HighscoreTests
 		t.Execute("type Bob");
 		t.Execute("click ModalBoxEnterName_button3");
 		Assert.Equal("Sending failed. Please check your connection.", Seen("ModalBoxEnterName_menuplane2"));
+		var lost = new HighscoreServer(); // online when the box opens, gone when the name is sent
+		var u = NameBox(lost.Url);
+		lost.Dispose();
+		u.Execute("type Bob");
+		u.Execute("click ModalBoxEnterName_button3");
+		u.Execute("frames 2");
+		Assert.Equal("Sending failed. Please check your connection.", Seen("ModalBoxEnterName_menuplane2"));
+		using (var back = new HighscoreServer(new Uri(lost.Url).Port))
+		{
+			u.Execute("wait 6"); // the next check finds it online
+			u.Execute("click ModalBoxEnterName_button3");
+			u.Execute("wait 1");
+			Assert.StartsWith("Bob&", Post(back.Url, "option", "topten", "level", "1", "time", "alltime"));
+		}
 	}
 }

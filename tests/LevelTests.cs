@@ -77,6 +77,14 @@ public class LevelTests
 		Assert.Contains("sound Hit_Bin", screen);
 		Assert.NotNull(Named("BinHitParticle(Clone)"));
 		s.Execute("wait 1");
+		var aim = Find<Aim_MouseMovement>();
+		foreach (var step in new[] { Tuple.Create(-1, 10, 35f), Tuple.Create(1, 15, 45f) })
+		{
+			s.Execute("axis Mouse Y " + step.Item1);
+			s.Execute("frames " + step.Item2);
+			s.Execute("axis Mouse Y 0");
+			Assert.Equal(step.Item3, aim.GetVerticalOffset());
+		}
 		Turn(s, 30);
 		s.Execute("mousebutton 0 down");
 		s.Execute("mousebutton 0 up");
@@ -209,6 +217,10 @@ public class LevelTests
 		string first = down();
 		s.Execute("wait 3.1");
 		Assert.NotEqual(first, down());
+		Object.Destroy(Find<RabbitHole>());
+		new GameObject("OneBinHole").AddComponent<RabbitHole>().bins = new System.Collections.Generic.List<GameObject> { Named("Bin03") };
+		Assert.True(System.Threading.Tasks.Task.Run(() => s.Execute("wait 3.1")).Wait(20000));
+		Assert.True(Named("Bin03").transform.GetChild(0).animation["BinFallDown"].enabled);
 	}
 
 	[Fact]
@@ -262,6 +274,42 @@ public class LevelTests
 		Assert.Equal(9, Named("Cable").GetComponent<MeshFilter>().mesh.vertexCount);
 		Assert.False(Named("CoffeeSteam").particleEmitter.emit);
 		Assert.Equal(0.5f, Named("DeskFlag").animation["FlagWave"].weight);
+	}
+
+	[Fact]
+	public void DressingKeepsItsSizePathTurnPaceCaseAndSpawnDelay()
+	{
+		var s = Play("Level1_Quest2");
+		var far = new GameObject("FarSign");
+		far.transform.position = Camera.main.transform.position + new Vector3(0, 0, 60);
+		far.AddComponent<SameScaleOverDistance>();
+		var cable = new GameObject("FarCable");
+		cable.transform.position = new Vector3(1, 2, 3);
+		cable.AddComponent<CableCreator>().pointArray = new[] { new Vector3(0, 0, 1) };
+		var turn = new GameObject("Turner").AddComponent<InterpolateTransform>();
+		turn.v3GoalRotationAxis_AbsoluteLocal = Vector3.up; turn.fGoalRotation = 90; turn.fRotationSpeed = 90; turn.bShouldIReturnAfterCompletion = false; turn.bActive = true;
+		var cases = new GameObject("Cases").AddComponent<SwitchCaseByValue>();
+		cases.objectsForCases = new System.Collections.Generic.List<GameObject> { Engine.CreateAsset(() => new GameObject("CaseLow")), null };
+		cases.limitForCases = new System.Collections.Generic.List<int> { 0, 1000 };
+		var drawer = Named("Drawer");
+		drawer.GetComponent<MoveTo>().SetActiv(true);
+		s.Execute("frames 1");
+		Assert.Equal(2.5f, far.transform.localScale.x);
+		Assert.Equal(new Vector3(1, 0, 1), cable.GetComponent<MeshFilter>().mesh.vertices[0]);
+		Assert.InRange(drawer.transform.position.z, 1.45f, 1.49f);
+		Assert.NotNull(Named("CaseLow(Clone)"));
+		var spawner = Find<CreateEmitterAtPoint>();
+		spawner.SpawnParticleEffectAtPosition("BinHitParticle", Named("Bin00"), 1f);
+		s.Execute("wait 0.5");
+		Assert.Null(Named("BinHitParticle(Clone)"));
+		s.Execute("wait 1");
+		Assert.NotNull(Named("BinHitParticle(Clone)"));
+		Assert.False(turn.GetActive());
+		Assert.InRange(turn.transform.eulerAngles.y, 89.9f, 90.1f);
+		s.Execute("mouse 400 599");
+		spawner.SpawnParticleEffectAtMousePosition("BinHitParticle", 0f);
+		s.Execute("frames 1");
+		Assert.Equal(1, Engine.LiveObjects().Count(g => g.name == "BinHitParticle(Clone)"));
 	}
 
 	class Tolerance : System.Collections.Generic.IEqualityComparer<Vector3>

@@ -77,6 +77,22 @@ public class MenuTests
 		s.Execute("leave");
 		Go(s, "StoryOrFreeMenu_button4");
 		Assert.Equal(-1f, sign.speed);
+		var logged = new System.Collections.Generic.List<string>();
+		System.Action<string> log = logged.Add;
+		Debug.Logged += log;
+		try
+		{
+			Object.Destroy(LevelTests.Named("MainMenu_button3").animation); // a button without clips
+			s.Execute("hover MainMenu_button3");
+			s.Execute("leave");
+			SingletonBootstrap.GetSingletonTransit().SetTransitLevel(MenuSetType.StoryOrFreeMenu);
+			s.Execute("load MainMenuTest"); // the sign's menu is active from the start
+			Go(s, "StoryOrFreeMenu_button4", "MainMenu_button1");
+		}
+		finally { Debug.Logged -= log; }
+		Assert.DoesNotContain(logged, l => l.StartsWith("Exception"));
+		Assert.Equal(1f, LevelTests.Named("StoryOrFreeMenu_menuplane1").animation["SignInitial"].speed);
+		Go(s, "StoryOrFreeMenu_button4");
 		s.Execute("click MainMenu_button6");
 		s.Execute("wait 1");
 		Assert.True(LevelTests.Named("Outro").animation.isPlaying);

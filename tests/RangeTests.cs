@@ -15,7 +15,7 @@ public class RangeTests
 	static float Band(float wind) { return wind < 25 ? 10 : wind < 40 ? 25 : 50; }
 
 	[Fact]
-	public void EachLauncherThrowsAHitScoresByTheRerolledWindAndAnOutOrBRerollsIt()
+	public void EachLauncherThrowsAHitScoresByTheWindItFacedAndAnOutOrBRerollsIt()
 	{
 		var s = World.Start(new StringWriter());
 		foreach (var range in new[] { "WindRange", "WindRangeAim", "WindRangeDrag" })
@@ -23,15 +23,17 @@ public class RangeTests
 			s.Execute("load " + range);
 			s.Execute("mouse 400 300");
 			s.Execute("wait 1");
-			float wind = Ventilator.fWindStrength;
+			float wind = Ventilator.fWindStrength = 45f; // a strong wind: the range scores by it, it pushes no ball
 			s.Execute("key space");
 			s.Execute("wait 2");
 			Assert.Contains("PaperBall(Clone)", Engine.Screen());
 			Assert.Contains("[TextField] You Win!", Engine.Screen());
 			Assert.NotEqual(wind, Ventilator.fWindStrength);
-			Assert.Equal(Band(Ventilator.fWindStrength), Score());
+			Assert.Equal(Band(wind), Score());
 			Assert.Contains("[TextField] fWindStrength: " + Ventilator.fWindStrength / 100 * 10, Engine.Screen());
 		}
+		// The drag launcher's reset takes back the tilt its aim gives it at the start.
+		Assert.True((Quaternion.Euler(20, 0, 90) * Vector3.right - LevelTests.Named("Launcher").transform.right).magnitude < 0.01f);
 		float hit = Ventilator.fWindStrength, score = Score();
 		s.Execute("mouse 400 0");
 		s.Execute("key space");
@@ -105,7 +107,8 @@ public class RangeTests
 	[InlineData("A,B,C", "A,B", false)]
 	[InlineData("A,B", "A,B", true)]
 	[InlineData("a,b", "B,A", false)]
-	public void SkillshotNeedsEnoughHitsAndItsFirstTargetEarlyEnough(string wanted, string hits, bool achieved)
+	[InlineData("A,B", "X,Y", false)]
+	public void SkillshotNeedsItsTargetsHitInOrder(string wanted, string hits, bool achieved)
 	{
 		World.Fresh();
 		var skill = new GameObject("Skillshot").AddComponent<SkillshotManager>();

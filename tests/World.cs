@@ -49,14 +49,15 @@ public static class World
 	}
 }
 
-/// <summary>The stand-in highscore server as its own process (its dll is copied beside the tests); killed on Dispose.</summary>
+/// <summary>The stand-in highscore server as its own process (its dll is copied beside the tests), on a free port or the one
+/// given; killed on Dispose.</summary>
 public sealed class HighscoreServer : IDisposable
 {
 	readonly Process process;
 	public readonly string Url;
-	public HighscoreServer()
+	public HighscoreServer(int port = 0)
 	{
-		int port = FreePort();
+		port = port > 0 ? port : FreePort();
 		process = Process.Start(new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "HighscoreServer.dll") + "\" --port " + port) { RedirectStandardOutput = true, UseShellExecute = false });
 		while (!process.StandardOutput.ReadLine().StartsWith("listening on")) { }
 		Url = "http://127.0.0.1:" + port + "/php/highscore.php";

@@ -33,7 +33,7 @@ public class Aim_MouseMovement : BaseGameplayObject
 	{
 		if(bLockVertical == false)
 		{
-			RotateHeight(-fOffsetHeight);
+			RotateHeight(fOffsetHeight);
 			fOffsetHeight = 0;
 		}
 		if(bLockHorizontal == false)
@@ -64,7 +64,7 @@ public class Aim_MouseMovement : BaseGameplayObject
 				if(rotationH<0)
 					RotateHeight(-rotationH);
 			}
-			else if(fOffsetHeight + rotationH < limit_Down)
+			else if(fOffsetHeight + rotationH < -limit_Down)
 			{
 				if(rotationH>0)
 					RotateHeight(-rotationH);

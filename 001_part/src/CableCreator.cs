@@ -34,11 +34,11 @@ public class CableCreator : MonoBehaviour {
 		for(int i=0; i<pointArray.Length*3; i+=3)
 		{
 			Debug.Log("Round "+i);
-			verts[i] = transform.position + pointArray[i/3] + new Vector3(1f,0,0);
+			verts[i] = pointArray[i/3] + new Vector3(1f,0,0);
 			tris[i]= i;
-			verts[i+1] = transform.position + pointArray[i/3] + new Vector3(-1f,0,0);
+			verts[i+1] = pointArray[i/3] + new Vector3(-1f,0,0);
 			tris[i+1]= i+1;
-			verts[i+2] = transform.position + pointArray[i/3] + new Vector3(0,1f,0);
+			verts[i+2] = pointArray[i/3] + new Vector3(0,1f,0);
 			tris[i+2]= i+2;
 		}
 

@@ -48,7 +48,7 @@ public class Click3DButton : BaseGUIObject
         base.GoForUpdate();
         // A false bOnceUpdated means a hover change is pending. Only the state at the moment the
         // clip ends is acted on, and the bIsHovered checks stop the same pop from playing twice.
-        if (!animation.isPlaying && !bOnceUpdated)
+        if ((!animation || !animation.isPlaying) && !bOnceUpdated)
         {
             ExecuteAnimation();           
         }

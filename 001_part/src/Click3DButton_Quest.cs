@@ -115,9 +115,9 @@ public class Click3DButton_Quest : Click3DButton_ReadData
                 }
 
                 go.transform.parent = transform.parent.transform;
-                // Example with spacing 0.1 and three points: i=0 → -0.15, i=1 → -0.05, i=2 → 0.05
+                // Example with spacing 0.1 and three points: i=0 → -0.1, i=1 → 0, i=2 → 0.1
                 // on x, before the button's own position is added.
-                go.transform.localPosition = attachedRewardOffset + new Vector3((distanceBetweenRewardicons * i) - distanceBetweenRewardicons * ciNumberOfPoints / 2f, 0f, 0f); //Center Stars
+                go.transform.localPosition = attachedRewardOffset + new Vector3((distanceBetweenRewardicons * i) - distanceBetweenRewardicons * (ciNumberOfPoints - 1) / 2f, 0f, 0f); //Center Stars
 
                 go.transform.localPosition += transform.localPosition;
                        

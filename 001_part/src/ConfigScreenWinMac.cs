@@ -126,6 +126,7 @@ public class ConfigScreenWinMac : MonoBehaviour
 		if(GUI.Button(new Rect(Screen.width-90, Screen.height-30, 80, 20), "START")) 
 		{
 			Debug.Log("Resolution: " + w + " x " + h);
+			SavePrefs();
 			Screen.SetResolution(w, h, !windowed);
 			Application.LoadLevel("MainMenuTest");
 		}		

@@ -21,20 +21,27 @@ public class CreateEmitterAtPoint : MonoBehaviour
 
     public void SpawnParticleEffectAtMousePosition(string prefabName, float delayBeforeSpawning)
     {
-        WaitForDelayToEnd(delayBeforeSpawning);
+        StartCoroutine(WaitForDelayToEnd(delayBeforeSpawning, delegate
+        {
+            RaycastHit hit = GetCurrentMousePosition();
+            if (hit.collider == null)
+                return;
 
-        GameObject particle = Instantiate(LoadParticleEffect(prefabName), GetCurrentMousePosition().point, Quaternion.identity) as GameObject;
-        StartCoroutine(DestroyParticle(particle, particle.GetComponent<ReturnLongestEmitTime>().GetLongestEmitTime()));
+            GameObject particle = Instantiate(LoadParticleEffect(prefabName), hit.point, Quaternion.identity) as GameObject;
+            StartCoroutine(DestroyParticle(particle, particle.GetComponent<ReturnLongestEmitTime>().GetLongestEmitTime()));
+        }));
     }
 
     public void SpawnParticleEffectAtPosition(string prefabName, GameObject objectToSpawnAt, float delayBeforeSpawning)
     {
-        WaitForDelayToEnd(delayBeforeSpawning);
-        GameObject particle = Instantiate(LoadParticleEffect(prefabName), objectToSpawnAt.transform.position, Quaternion.identity) as GameObject;
+        StartCoroutine(WaitForDelayToEnd(delayBeforeSpawning, delegate
+        {
+            GameObject particle = Instantiate(LoadParticleEffect(prefabName), objectToSpawnAt.transform.position, Quaternion.identity) as GameObject;
 
-        particle.transform.parent = objectToSpawnAt.transform;
+            particle.transform.parent = objectToSpawnAt.transform;
 
-        StartCoroutine(DestroyParticle(particle, particle.GetComponent<ReturnLongestEmitTime>().GetLongestEmitTime()*2));
+            StartCoroutine(DestroyParticle(particle, particle.GetComponent<ReturnLongestEmitTime>().GetLongestEmitTime()*2));
+        }));
     }
     
     private RaycastHit GetCurrentMousePosition()
@@ -54,9 +61,10 @@ public class CreateEmitterAtPoint : MonoBehaviour
         return particleEffect;
     }
 
-    private IEnumerator WaitForDelayToEnd(float delay)
+    private IEnumerator WaitForDelayToEnd(float delay, System.Action spawn)
     {
         yield return new WaitForSeconds(delay);
+        spawn();
     }
 
     private IEnumerator DestroyParticle(GameObject particle, float timeTilDestruction)

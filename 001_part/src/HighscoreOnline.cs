@@ -65,6 +65,10 @@ public class HighscoreOnline : MonoBehaviour
         if (www.error != null)
         {
             print("Error downloading Highscore:" + www.error);
+            if (OnSaveHighscoreReady != null)
+            {
+                OnSaveHighscoreReady(HighscoreSaveReturn.error);
+            }
         }
         else
         {

@@ -33,6 +33,7 @@ public class Info3DText : BaseGUIReaderObject
                 foreach (AnimationState tState in animation)
                 {
                     firstAnimName = tState.name;
+                    break;
                 }
             }
         }

@@ -55,7 +55,9 @@ public class InterpolateTransform : MonoBehaviour
         // Move some step from current position to the target position.
         transform.position = Vector3.MoveTowards(transform.position, v3PreviousPosition + v3GoalPos_Relative, fPositioningSpeed * Time.deltaTime);
         transform.localScale = Vector3.MoveTowards(transform.localScale, v3PreviousScale + v3GoalScale_Relative, fScalingSpeed * Time.deltaTime);
-        transform.Rotate(v3GoalRotationAxis_AbsoluteLocal, GetRotationAngle(), Space.Self);
+        float tRotationOffset = Mathf.MoveTowards(cfRotationOffset, fGoalRotation, GetRotationAngle());
+        transform.Rotate(v3GoalRotationAxis_AbsoluteLocal, tRotationOffset - cfRotationOffset, Space.Self);
+        cfRotationOffset = tRotationOffset;
     }
 
     private void CompleteEpicJourney()

@@ -60,7 +60,7 @@ public class LaneDataContainerLinear : MonoBehaviour {
 							Transform d = arrHitPoint[j];
 							
 							int a = int.Parse( s.gameObject.name.Substring(s.gameObject.name.Length-2, 2) );
-							int b = int.Parse( d.gameObject.name.Substring(s.gameObject.name.Length-2, 2) );
+							int b = int.Parse( d.gameObject.name.Substring(d.gameObject.name.Length-2, 2) );
 							
 							/* Erst suchen dann einfügen wegen Indexverschiebung */					
 							if(a < b && a != b)

@@ -29,6 +29,7 @@ public class LoadData : MonoBehaviour {
 		{
 			strLines = strLines + tempString;
 		}
+		aConcernedCiticen.Close();
 		
 		return strLines;	
 	}

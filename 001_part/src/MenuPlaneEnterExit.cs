@@ -33,12 +33,12 @@ public class MenuPlaneEnterExit : BaseGUIObject
     protected override void CreateMyAssets()
     {
         base.CreateMyAssets();
+        currentAnim = initialEnterAnim;
         if (!parentMenu.GetComponent<GUIMenu>().GetIsActiveMenu())
         {
             firstStartDelayActive = false;
             SetActive(false);
             oldbActive = false;
-            currentAnim = initialEnterAnim;
             animation[currentAnim.name].speed = -1;
             animation[currentAnim.name].time = 0;
             animation.Play(currentAnim.name);

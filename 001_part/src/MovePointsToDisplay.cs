@@ -113,8 +113,8 @@ public class MovePointsToDisplay : MonoBehaviour {
 	public void SetScore(int iScore, Vector3 t_endpoint)
 	{
 		score = iScore;
-		Init();
-
 		_endPoint = t_endpoint;
+
+		Init();
 	}	
 }

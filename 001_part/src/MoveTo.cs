@@ -44,7 +44,7 @@ public class MoveTo : MonoBehaviour
 			{
 				CompleteEpicJourney();								//Beendet die Bewegung 			
 			}
-			transform.position = Vector3.MoveTowards(transform.position, v3Goal, fSpeed);		//Kern des Skripts, bewegt das Objekt (transform.position) richtung (Move towards) v3Goal mit der Geschwindigkeit (Speed) fSpeed
+			transform.position = Vector3.MoveTowards(transform.position, v3Goal, fSpeed * Time.deltaTime);		//Kern des Skripts, bewegt das Objekt (transform.position) richtung (Move towards) v3Goal mit der Geschwindigkeit (Speed) fSpeed
             print("I'm moving now! from " + transform.position + " to " + v3Goal);
 		}
 	}

@@ -139,8 +139,8 @@ public class PowerByBase : BaseGameplayObject
 		}
 		if (this.CheckUserStartedLaunch() && this.GetDelayIsOver())
 		{
-			this.ballLauncher.LaunchBall(this.cLane.GetForceToThrowBall(this.GetPowerAsInteger()));
 			this.currentLane = this.GetPowerAsInteger();
+			this.ballLauncher.LaunchBall(this.cLane.GetForceToThrowBall(this.currentLane));
 			this.bLaunching = false;
 			this.bhasSetDelayEvent = false;
 			this.ResetDelay();

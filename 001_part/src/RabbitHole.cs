@@ -47,7 +47,7 @@ public class RabbitHole : MonoBehaviour {
 	{
 		int oldBinIndex = _currentBinIndex;
 		//get new bin
-		while(_currentBinIndex == oldBinIndex)
+		while(_currentBinIndex == oldBinIndex && bins.Count > 1)
 		{
 			_currentBinIndex = Random.Range(0, bins.Count);
 			if(_currentBinIndex == bins.Count)

@@ -62,7 +62,7 @@ public class RandomBinPosManager : MonoBehaviour
 				PossibleBinPos d = possibleBinPositions[j];
 					
 				int a = int.Parse( s.gameObject.name.Substring(s.gameObject.transform.name.Length-2, 2) );
-				int b = int.Parse( d.gameObject.name.Substring(s.gameObject.transform.name.Length-2, 2) );
+				int b = int.Parse( d.gameObject.name.Substring(d.gameObject.transform.name.Length-2, 2) );
 					
 				//search before insert because of the index is moved	
 						

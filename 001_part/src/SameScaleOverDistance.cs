@@ -20,7 +20,7 @@ public class SameScaleOverDistance : MonoBehaviour
 		
 		if(distance > 0)
 		{
-			transform.localScale *= 1 + (maxScale - distance/10) * (distance/maxDistance);
+			transform.localScale *= 1 + (maxScale - 1) * Mathf.Clamp01(distance/maxDistance);
 			
 			Vector3 t_Pos = transform.position;
 			t_Pos.y -= distance/10;

@@ -14,8 +14,8 @@ public class SingletonBootstrap : MonoBehaviour {
 		if (singletonTransit == null) {
 			InitSingleton();
 
-			DontDestroyOnLoad(this);
 			transform.parent = null;
+			DontDestroyOnLoad(this);
 		} else {
 			Destroy(gameObject);
 		}

@@ -11,12 +11,12 @@ public class SkillshotManager : MonoBehaviour {
             return false;
         }
         int j = 0;
-        for (int i = 0; i < hitObjectsList.Count; i++) {
-            if (CompareStrings(lsSkillshotToAchieve[j],hitObjectsList[i]) && (i+lsSkillshotToAchieve.Count-1>hitObjectsList.Count-i)) {
-                return false;
+        for (int i = 0; i < hitObjectsList.Count && j < lsSkillshotToAchieve.Count; i++) {
+            if (CompareStrings(lsSkillshotToAchieve[j],hitObjectsList[i])) {
+                j++;
             }
         }
-        return true;
+        return j == lsSkillshotToAchieve.Count;
     }
     private bool CompareStrings(string a, string b) {
         bool stringsMatched = false;

@@ -5,7 +5,7 @@ public class SwitchCaseByValue : BaseHelperObject {
 
 	public List<GameObject> objectsForCases;
 	public List<int> limitForCases;
-	private int oldIndex = 0;
+	private int oldIndex = -1;
 	private GameObject instanciatedObject;
 
 	// Update is called once per frame

@@ -1,6 +1,6 @@
 /*
- * Counts a hit whenever any collider enters this trigger: it shows a win message, moves the
- * ventilator to a new random side and adds points based on the shared wind strength.
+ * Counts a hit whenever any collider enters this trigger: it shows a win message, adds points
+ * based on the shared wind strength the throw faced and moves the ventilator to a new random side.
  */
 using UnityEngine;
 
@@ -23,10 +23,9 @@ public class TargetVolume : MonoBehaviour {
 	void OnTriggerEnter(Collider other) {
 		print ("you win!");
 		bHitPaperbin = true;
-		// This rerolls Ventilator.fWindStrength before scoring, so the points follow the newly
-		// chosen wind.
-		ventilator.GetComponent<Ventilator>().PositionVentilator();
+		// Scores by the wind the throw faced, then rerolls Ventilator.fWindStrength.
 		AddPointsToScore();
+		ventilator.GetComponent<Ventilator>().PositionVentilator();
 	}
 	
 	void DisplayWinMessage() {

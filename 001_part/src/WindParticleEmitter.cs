@@ -40,7 +40,7 @@ public class WindParticleEmitter : MonoBehaviour
 	
 	public void StartEmitter()
 	{
-		StartCoroutine(Emit());
+		StartCoroutine("Emit");
 	}
 	
 	public void StopEmitter()

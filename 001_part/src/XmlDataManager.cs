@@ -138,7 +138,7 @@ public class XmlDataManager : MonoBehaviour
 			return playerDataList[playerDataList.Length-1][playerDataList[playerDataList.Length-1].Count - 1];// temporary fix
 		}
 		if(playerDataList[levelNr].Count-1 < questNr){
-				return playerDataList[playerDataList.Length-1][playerDataList[levelNr].Count - 1];// temporary fix
+				return playerDataList[levelNr][playerDataList[levelNr].Count - 1];// temporary fix
 		}
 		return playerDataList[levelNr][questNr];
 	}

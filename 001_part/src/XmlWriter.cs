@@ -89,7 +89,7 @@ public class XmlWriter : MonoBehaviour
             textWriter.WriteRaw("\n<Settings>\n");
             
             textWriter.WriteRaw(tabs + "<Controls>" + settings.ControlScheme + "</Controls>\n");
-            textWriter.WriteRaw(tabs + "<PlayerName>" + settings.PlayerName + "</PlayerName>\n");
+            textWriter.WriteRaw(tabs + "<PlayerName>" + System.Security.SecurityElement.Escape(settings.PlayerName) + "</PlayerName>\n");
             textWriter.WriteRaw(tabs + "<Music>" + settings.Music + "</Music>\n");
             textWriter.WriteRaw(tabs + "<Sound>" + settings.Sound + "</Sound>\n");
 
@@ -146,7 +146,7 @@ public class XmlWriter : MonoBehaviour
                 textWriter.WriteRaw("<highscore>\n");
                 textWriter.WriteRaw(tabs + "<place placement = " + '"' + freegameHighscores[i].Place + '"' + ">");
                 textWriter.WriteRaw("</place>\n");
-                textWriter.WriteRaw(tabs + "<id name = " + '"' + freegameHighscores[i].Name + '"' + ">");
+                textWriter.WriteRaw(tabs + "<id name = " + '"' + System.Security.SecurityElement.Escape(freegameHighscores[i].Name) + '"' + ">");
                 textWriter.WriteRaw("</id>\n");
                 textWriter.WriteRaw(tabs + "<level number = " + '"' + freegameHighscores[i].Level + '"' + ">");
                 textWriter.WriteRaw("</level>\n");
