@@ -118,6 +118,11 @@ public class SwfTests
 		s = Screen("swfclick " + P + "btn_tab_1", "frames 60");
 		Assert.Null(At(s, P + "content_2"));
 		Assert.Equal(" at 276,97 clip 280x284", At(s, P + "content_1"));
+		// A skin without buttons leaves the tabs buttonless; they still switch by code.
+		var bare = new TabPanel(MyGUI.resourceRoot + "swf/mmo_ui.swf:PlayerOptionsPanel", new Skin());
+		bare.setTabIndex(2);
+		Assert.True(bare.getWidgetByTabId(2).getContainer().visible);
+		Assert.False(bare.getWidgetByTabId(1).getContainer().visible);
 	}
 
 	[Fact]
@@ -148,6 +153,15 @@ public class SwfTests
 		s = Screen("swfclick " + P + "scroll_v/up", "frames 60");
 		Assert.Equal(" at 562,322 frame 1:up", At(s, P + "scroll_v/thumb"));
 		Assert.Equal(" at 276,4 clip 280x284", At(s, P + "content_1"));
+		// A second step while the first still glides goes on from the first's target.
+		s = Screen("swfclick " + P + "scroll_v/up", "swfclick " + P + "scroll_v/up", "frames 60");
+		Assert.Equal(" at 562,278 frame 1:up", At(s, P + "scroll_v/thumb"));
+		Assert.Equal(" at 276,27 clip 280x284", At(s, P + "content_1"));
+		// Content wider than its clip scrolls sideways.
+		var panel = MyGUI.instance.playerOptionsPanel;
+		panel.content.movieClip.addChild(new MovieClip(MyGUI.resourceRoot + "swf/mmo_ui.swf:Slot")).x = 300;
+		panel.scrollH = 1;
+		Assert.Equal(" at 200,27 clip 280x284", At(Engine.Screen(), P + "content_1"));
 	}
 
 	[Fact]

@@ -185,7 +185,9 @@ public class Panel : Widget {
 
       Rect b = content.contentParentBounds.width <= 0 ? content.getContainer().getBounds(m_Container).rect : content.contentParentBounds;
       
-      float contentWidth = contentClipRect.width;
+      float width = b.width - contentClipRect.width;
+      
+      content.x = Mathf.Ceil(contentPos.x + -( width * value));
     }
   }
 

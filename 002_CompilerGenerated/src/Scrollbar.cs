@@ -249,10 +249,10 @@ public class Scrollbar : Widget {
   }
   
   protected virtual void _setValue(float p) {
-    m_Value = p;
+    m_SmoothValue = p;
     
-    if (m_Value < 0) m_Value = 0;
-    if (m_Value > 1) m_Value = 1;
+    if (m_SmoothValue < 0) m_SmoothValue = 0;
+    if (m_SmoothValue > 1) m_SmoothValue = 1;
   }
   
   protected virtual void _setThumbPos(float p) {

@@ -123,7 +123,7 @@ public class TabPanel : Panel {
 			tabs[m_ActiveTabId].getContainer().visible = false;
 			// Saves the outgoing tab's scroll so that returning to it restores the same view.
 			tabStates[m_ActiveTabId].scrollV = this.scrollV;
-			tabButtons[m_ActiveTabId].on = false;
+			if (tabButtons.ContainsKey(m_ActiveTabId)) tabButtons[m_ActiveTabId].on = false;
 		}
 		
 		if (!tabs.ContainsKey(tabId)) {
@@ -145,7 +145,7 @@ public class TabPanel : Panel {
 		}
 
 		// Push the button
-		tabButtons[tabId].on = true;
+		if (tabButtons.ContainsKey(tabId)) tabButtons[tabId].on = true;
 	}
 
 	public virtual void setTabButtonLabel(int tabId, string labelStr){
