@@ -13,7 +13,7 @@ using pumpkin.events;
 public class ChatPanel : TabPanel {
 
 	public ChatPanel(string uri) : base(uri) {
-		name = "HotbarPanel";
+		name = "ChatPanel";
 	}
 
 	protected override void OnInit() {

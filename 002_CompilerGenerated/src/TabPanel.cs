@@ -27,7 +27,7 @@ public class TabPanel : Panel {
 	private Dictionary<int, TabPanelState> tabStates = new Dictionary<int, TabPanelState>();
 
 	/// <summary>
-	/// Is -1 until the first tab is shown, which tells setTabIndex there is nothing to hide yet.
+	/// Is -1 while no tab is shown, which tells setTabIndex there is nothing to hide.
 	/// </summary>
 	protected int m_ActiveTabId = -1;
 
@@ -128,6 +128,7 @@ public class TabPanel : Panel {
 		
 		if (!tabs.ContainsKey(tabId)) {
 			Debug.Log("Tab '"+tabId+"' not found!");
+			m_ActiveTabId = -1;
 			return;
 		}
 
