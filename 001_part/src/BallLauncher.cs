@@ -83,12 +83,12 @@ public class BallLauncher : BaseGameplayObject
 		{
 			return;
 		}
-		GameObject gameObject = UnityEngine.Object.Instantiate(this.goPaperBallPrefab, base.transform.position, Quaternion.identity) as GameObject;
-		gameObject.tag = "paperball";
-		gameObject.rigidbody.velocity = Vector3.zero;
-		gameObject.transform.parent = null;
-		gameObject.transform.rotation = Quaternion.Euler(base.transform.rotation.eulerAngles + new Vector3(25f, 0f, 0f));
-		gameObject.rigidbody.AddForce(gameObject.transform.right * fForce, ForceMode.VelocityChange);
+		GameObject paperBall = UnityEngine.Object.Instantiate(this.goPaperBallPrefab, base.transform.position, Quaternion.identity) as GameObject;
+		paperBall.tag = "paperball";
+		paperBall.rigidbody.velocity = Vector3.zero;
+		paperBall.transform.parent = null;
+		paperBall.transform.rotation = Quaternion.Euler(base.transform.rotation.eulerAngles + new Vector3(25f, 0f, 0f));
+		paperBall.rigidbody.AddForce(paperBall.transform.right * fForce, ForceMode.VelocityChange);
 		this.rptsmReport.Report(GameEvent.BallShot, 0);
 	}
 	
