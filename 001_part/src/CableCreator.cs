@@ -23,7 +23,7 @@ public class CableCreator : MonoBehaviour {
 
 	void CreateMesh()
 	{
-		Mesh tempMesh =  (Mesh) new Mesh();
+		Mesh tempMesh = new Mesh();
 		tempMesh.name = "procMesh";
 		tempMesh.Clear();
 
