@@ -365,7 +365,7 @@ public class Click3DButton_DoEvent : Click3DButton_ReadData
 
     IEnumerator Wait()
     {
-        if ((bool)FindObjectOfType(typeof(TutorialManager)))
+        if (FindObjectOfType(typeof(TutorialManager)))
         {
             TutorialManager tutManager = FindObjectOfType(typeof(TutorialManager)) as TutorialManager;
             tutManager.SetState(-1);
