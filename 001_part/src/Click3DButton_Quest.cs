@@ -233,10 +233,10 @@ public class Click3DButton_Quest : Click3DButton_ReadData
 
 
         // Refreshes an existing highscore view to show the goals just selected.
-        HighscoreOnlineManager hight = FindObjectOfType(typeof(HighscoreOnlineManager)) as HighscoreOnlineManager;
-        if((bool)hight)
+        HighscoreOnlineManager highscoreManager = FindObjectOfType(typeof(HighscoreOnlineManager)) as HighscoreOnlineManager;
+        if(highscoreManager)
         {
-            hight.SetHighscoreToViewActualGoals();
+            highscoreManager.SetHighscoreToViewActualGoals();
         }
 
         if (!bStartLevelInstantly)
@@ -253,7 +253,7 @@ public class Click3DButton_Quest : Click3DButton_ReadData
 
     IEnumerator Wait()
     {
-        if ((bool)FindObjectOfType(typeof(TutorialManager)))
+        if (FindObjectOfType(typeof(TutorialManager)))
         {
             TutorialManager tutManager = FindObjectOfType(typeof(TutorialManager)) as TutorialManager;
             tutManager.SetState(-1);
