@@ -8,7 +8,7 @@ using UnityEngine;
 public class HUDFPS : MonoBehaviour
 {
 
-    private string s = " ";
+    private string fpsText = " ";
     private float accum;
     private int frames;
     private float timeleft;
@@ -29,9 +29,8 @@ public class HUDFPS : MonoBehaviour
         {
             // Mean of the per-frame rates: 30 frames of 1/60 s sum to about 1800, giving 60.00
             // FPS.
-            float num = this.accum / ((float) this.frames);
-            string str = string.Format("{0:F2} FPS", num);
-            this.s = str;
+            float fps = this.accum / this.frames;
+            this.fpsText = string.Format("{0:F2} FPS", fps);
             this.timeleft = this.updateInterval;
             this.accum = 0f;
             this.frames = 0;
@@ -40,6 +39,6 @@ public class HUDFPS : MonoBehaviour
 
     private void OnGUI()
     {
-        GUI.TextField(new Rect(0f, (float) (Screen.height - 20), 100f, 20f), this.s);
+        GUI.TextField(new Rect(0f, Screen.height - 20, 100f, 20f), this.fpsText);
     }
 }
