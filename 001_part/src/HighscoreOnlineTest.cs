@@ -3,19 +3,19 @@ using System.Collections.Generic;
 
 public class HighscoreOnlineTest : MonoBehaviour
 {
-    private HighscoreOnline s;
+    private HighscoreOnline highscoreOnline;
 
     void Start()
     {
-        s = FindObjectOfType(typeof(HighscoreOnline)) as HighscoreOnline;
+        highscoreOnline = FindObjectOfType(typeof(HighscoreOnline)) as HighscoreOnline;
 
-        s.OnSaveHighscoreReady += SaveReadyListener;
-        s.OnGetHighscoreReady += GetReadyListener;
+        highscoreOnline.OnSaveHighscoreReady += SaveReadyListener;
+        highscoreOnline.OnGetHighscoreReady += GetReadyListener;
 
-        s.GetHighscoreList(1, HighscoreTime.alltime);
-        s.OnGetOnlineStatus += GetOnlineListener;
+        highscoreOnline.GetHighscoreList(1, HighscoreTime.alltime);
+        highscoreOnline.OnGetOnlineStatus += GetOnlineListener;
 
-        s.OnGetPlaceReady += GetPlaceReadyListener;
+        highscoreOnline.OnGetPlaceReady += GetPlaceReadyListener;
     }
 
     private void SaveReadyListener(HighscoreSaveReturn e)
