@@ -586,8 +586,8 @@ public class ConfigScreenEvents : MonoBehaviour {
 					h.Add("transition","easeInOutCubic");
 					h.Add("alpha",alpha);
 					Tweener.addTween(config_mc.getChildByName<MovieClip>(languageList[i]+"_flag"), h);
-				((MovieClip)config_mc.getChildByName<MovieClip>(languageList[i]+"_flag")).scaleX = scale;
-				((MovieClip)config_mc.getChildByName<MovieClip>(languageList[i]+"_flag")).scaleY = scale;
+				config_mc.getChildByName<MovieClip>(languageList[i]+"_flag").scaleX = scale;
+				config_mc.getChildByName<MovieClip>(languageList[i]+"_flag").scaleY = scale;
 				
 				if(i>=currentLanguageDisplayIndex && i<currentLanguageDisplayIndex+5)
 				{
@@ -785,8 +785,8 @@ public class ConfigScreenEvents : MonoBehaviour {
 			config_mc.getChildByName<MovieClip>(languageList[i]+"_flag").x = x;
 			config_mc.getChildByName<MovieClip>(languageList[i]+"_over").x = x;
 			config_mc.getChildByName<MovieClip>("button"+languageList[i]+"_mc").x = x;
-			((MovieClip)config_mc.getChildByName<MovieClip>(languageList[i]+"_flag")).scaleX = scale;
-			((MovieClip)config_mc.getChildByName<MovieClip>(languageList[i]+"_flag")).scaleY = scale;
+			config_mc.getChildByName<MovieClip>(languageList[i]+"_flag").scaleX = scale;
+			config_mc.getChildByName<MovieClip>(languageList[i]+"_flag").scaleY = scale;
 				
 			if(i>=currentLanguageDisplayIndex && i<currentLanguageDisplayIndex+5)
 			{
@@ -872,8 +872,8 @@ public class ConfigScreenEvents : MonoBehaviour {
 			config_mc.getChildByName<MovieClip>(languageList[j]+"_flag").x = x;
 			config_mc.getChildByName<MovieClip>(languageList[j]+"_over").x = x;
 			config_mc.getChildByName<MovieClip>("button"+languageList[j]+"_mc").x = x;
-			((MovieClip)config_mc.getChildByName<MovieClip>(languageList[j]+"_flag")).scaleX = scale;
-			((MovieClip)config_mc.getChildByName<MovieClip>(languageList[j]+"_flag")).scaleY = scale;
+			config_mc.getChildByName<MovieClip>(languageList[j]+"_flag").scaleX = scale;
+			config_mc.getChildByName<MovieClip>(languageList[j]+"_flag").scaleY = scale;
 			
 			if(j>=currentLanguageDisplayIndex && j<currentLanguageDisplayIndex+5)
 			{
@@ -963,8 +963,8 @@ public class ConfigScreenEvents : MonoBehaviour {
 			config_mc.getChildByName<MovieClip>(languageList[i]+"_flag").x = x;
 			config_mc.getChildByName<MovieClip>(languageList[i]+"_over").x = x;
 			config_mc.getChildByName<MovieClip>("button"+languageList[i]+"_mc").x = x;
-			((MovieClip)config_mc.getChildByName<MovieClip>(languageList[i]+"_flag")).scaleX = scale;
-			((MovieClip)config_mc.getChildByName<MovieClip>(languageList[i]+"_flag")).scaleY = scale;
+			config_mc.getChildByName<MovieClip>(languageList[i]+"_flag").scaleX = scale;
+			config_mc.getChildByName<MovieClip>(languageList[i]+"_flag").scaleY = scale;
 				disableButtonEvents(alpha,languageList[i]);
 				
 			if(i>=currentLanguageDisplayIndex && i<currentLanguageDisplayIndex+5)
