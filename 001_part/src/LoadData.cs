@@ -2,7 +2,7 @@ using UnityEngine;
 using System.IO;
 
 public class LoadData : MonoBehaviour {
-	StreamReader aConcernedCiticen;
+	StreamReader reader;
 	string strFilename = "a";
 
 	void Start () 
@@ -20,16 +20,16 @@ public class LoadData : MonoBehaviour {
 
 	string LoadStuff()
 	{
-		aConcernedCiticen = new StreamReader(GetFilePath());
+		reader = new StreamReader(GetFilePath());
 		
 		string strLines = string.Empty;
 		string tempString;
 		
-		while ((tempString = aConcernedCiticen.ReadLine()) != null)
+		while ((tempString = reader.ReadLine()) != null)
 		{
 			strLines = strLines + tempString;
 		}
-		aConcernedCiticen.Close();
+		reader.Close();
 		
 		return strLines;	
 	}
