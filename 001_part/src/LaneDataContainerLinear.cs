@@ -176,7 +176,7 @@ public class LaneDataContainerLinear : MonoBehaviour {
 	
 		private float GetDistanceForAngle(float tDistance, float tAngle)
 		{
-				tAngle = tAngle * 0.0174532925f;
+				tAngle = tAngle * Mathf.Deg2Rad;
 				tAngle = Mathf.Cos(tAngle);
 				tDistance = tDistance / tAngle;	
 				return tDistance;
@@ -186,8 +186,8 @@ public class LaneDataContainerLinear : MonoBehaviour {
 	
 		private float GetForceToReachDistance(float tDistance, float tVerticalAngle, float tHorizontalAngle)
 		{
-				tVerticalAngle = tVerticalAngle * 0.0174532925f;
-				tHorizontalAngle = tHorizontalAngle * 0.0174532925f;
+				tVerticalAngle = tVerticalAngle * Mathf.Deg2Rad;
+				tHorizontalAngle = tHorizontalAngle * Mathf.Deg2Rad;
 				float velocity = Mathf.Sqrt( tDistance / Mathf.Sin(2*tVerticalAngle) * (-Physics.gravity.y) );
 				return velocity;	
 		}
@@ -196,7 +196,7 @@ public class LaneDataContainerLinear : MonoBehaviour {
 	
 		private float GetTimeToReachDistance(float velocity, float verticalangle)
 		{
-				verticalangle = verticalangle * 0.0174532925f;
+				verticalangle = verticalangle * Mathf.Deg2Rad;
 				airtime = (2*velocity*Mathf.Sin(verticalangle)) / (-Physics.gravity.y);
 				return airtime;
 		}	
