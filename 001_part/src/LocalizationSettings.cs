@@ -38,7 +38,7 @@ public class LocalizationSettings : ScriptableObject
 		// Scans every LanguageCode value and compares its name with the code.
 		foreach(LanguageCode language in System.Enum.GetValues(typeof(LanguageCode)))
 		{
-			if(language.ToString()+"" == langCode)
+			if(language.ToString() == langCode)
 			{
 				return language;
 			}
