@@ -27,7 +27,7 @@ public class PaperballManager : MonoBehaviour
 
 	private void CheckPaperballListLength()
 	{
-		if ((float)this.paperballList.Count > this.fMaxBalls)
+		if (this.paperballList.Count > this.fMaxBalls)
 		{
 			this.paperballList[0].DestroyMe();
 			this.paperballList.RemoveAt(0);
