@@ -27,11 +27,11 @@ public class PowerbyFreeMovement : PowerByBase
 	{
 		this.fPower += Input.GetAxis("Mouse Y") / 10f;
 		this.fPower = Mathf.Clamp(this.fPower, 0f, 1f);
-		return this.fPower * ((float)this.GetNumberOfLanes() - 0.1f);
+		return this.fPower * (this.GetNumberOfLanes() - 0.1f);
 	}
 
 	protected override float GetCutOff()
 	{
-		return 1f - this.GetPower() / ((float)this.GetNumberOfLanes() - 0.1f);
+		return 1f - this.GetPower() / (this.GetNumberOfLanes() - 0.1f);
 	}
 }

@@ -38,14 +38,14 @@ public class PowerbyHoldAndLoop : PowerByBase
 	
 	protected override float GetCutOff()
 	{
-		return 1f - this.GetPower() / ((float)this.GetNumberOfLanes() - 0.1f);
+		return 1f - this.GetPower() / (this.GetNumberOfLanes() - 0.1f);
 	}
 	
 	// Increases Power by adding the step size and resets power to 0 if maximum is reached
 	private void ProcessPower()
 	{
 		this.fPower += this.fPowerStepSize;
-		if (this.fPower > (float)this.GetNumberOfLanes() - 0.1f)
+		if (this.fPower > this.GetNumberOfLanes() - 0.1f)
 		{
 			this.fPower = 0f;
 		}
