@@ -39,12 +39,11 @@ public class PowerbyHoldAndSinus : PowerByBase
 	
 	protected override float GetPower()
 	{
-		float result = Mathf.Abs(Mathf.Sin(this.cfPowerSinus) * ((float)this.GetNumberOfLanes() - 0.1f));
-		return result;
+		return Mathf.Abs(Mathf.Sin(this.cfPowerSinus) * (this.GetNumberOfLanes() - 0.1f));
 	}
 
 	protected override float GetCutOff()
 	{
-		return 1f - this.GetPower() / ((float)this.GetNumberOfLanes() - 0.1f);
+		return 1f - this.GetPower() / (this.GetNumberOfLanes() - 0.1f);
 	}
 }
