@@ -4,20 +4,20 @@ public class ReportToSessionManager : MonoBehaviour
 {
 
 	
-		private SessionManager goSessionManager = null;
+		private SessionManager sessionManager = null;
 
 	
 		void Start () 
 		{	
-			goSessionManager = FindObjectOfType (typeof (SessionManager)) as SessionManager;
+			sessionManager = FindObjectOfType (typeof (SessionManager)) as SessionManager;
 		}
 
 		
 	
 		public void Report(GameEvent t_enumGameEvent, int t_score)
 		{
-			if (goSessionManager) {
-			goSessionManager.ReportToMe (t_enumGameEvent, t_score);
+			if (sessionManager) {
+			sessionManager.ReportToMe (t_enumGameEvent, t_score);
 			
 			} else {
 				
@@ -29,24 +29,24 @@ public class ReportToSessionManager : MonoBehaviour
 		
 		public void StopTyping()
 		{
-			if (goSessionManager) {
+			if (sessionManager) {
 			
-				goSessionManager.StopTyping();
+				sessionManager.StopTyping();
 			} 
 		}
 		
 		public void StartTyping()
 		{
-			if (goSessionManager) {
+			if (sessionManager) {
 				
-				goSessionManager.StartTyping();
+				sessionManager.StartTyping();
 			} 
 		}
 	
 		public void Report(GameEvent t_enumGameEvent, GameObject gameObject)
 		{
-			if (goSessionManager) {
-			goSessionManager.ReportToMe (t_enumGameEvent, gameObject);
+			if (sessionManager) {
+			sessionManager.ReportToMe (t_enumGameEvent, gameObject);
 
 			} else {
 
@@ -60,9 +60,9 @@ public class ReportToSessionManager : MonoBehaviour
 	
 		public void SaveDataIfWorthIt()
 		{
-			if (goSessionManager) {
+			if (sessionManager) {
 						
-				goSessionManager.SaveDataIfWorthIt();
+				sessionManager.SaveDataIfWorthIt();
 			}
 		}
 		
@@ -70,8 +70,8 @@ public class ReportToSessionManager : MonoBehaviour
 	
 		public bool GetIsSessionActive()
 		{
-			if (goSessionManager)
-			return goSessionManager.IsSessionActive ();
+			if (sessionManager)
+			return sessionManager.IsSessionActive ();
 			else
 			return true;
 
