@@ -412,12 +412,12 @@ public class SessionManager : BaseHelperObject
 		SwitchOffBaseGameplayComponent<BallLauncher>(true);
 	}
 	
-	private static void SwitchOffBaseGameplayComponent<T>(bool tV) where T : BaseGameplayObject
+	private static void SwitchOffBaseGameplayComponent<T>(bool active) where T : BaseGameplayObject
 	{
 		T[] findings = (T[])FindObjectsOfType(typeof(T));
 		foreach(T t in findings)
 		{
-			t.SetActive(tV);
+			t.SetActive(active);
 		}
 	}
 	
@@ -474,8 +474,7 @@ public class SessionManager : BaseHelperObject
 	
 	private string GetMessageToPlayer()
 	{
-		string s = conditionChecker.GetPlayerMessage();
-		return s;
+		return conditionChecker.GetPlayerMessage();
 	}
 	
 	
