@@ -127,8 +127,7 @@ public class MoveToRandomPos : MonoBehaviour
 			{				
 					if(Time.timeScale == 1)
 					{
-						Vector3 BetweenPos = Vector3.MoveTowards(gameObject.transform.position, newPos, moveTime * Time.deltaTime);
-						gameObject.transform.position = BetweenPos;
+						gameObject.transform.position = Vector3.MoveTowards(gameObject.transform.position, newPos, moveTime * Time.deltaTime);
 					}
 				
 					yield return null;
