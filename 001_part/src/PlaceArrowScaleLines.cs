@@ -20,10 +20,7 @@ public class PlaceArrowScaleLines : MonoBehaviour {
 		
 		private int GetNumberOfLanes()
 		{
-		    GameObject[] GameObjects = new GameObject[0];
-			GameObjects = GameObject.FindGameObjectsWithTag("LaneNode");
-			
-			return GameObjects.Length;
+			return GameObject.FindGameObjectsWithTag("LaneNode").Length;
 		}
 		
 		
