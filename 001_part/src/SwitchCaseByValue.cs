@@ -22,12 +22,12 @@ public class SwitchCaseByValue : BaseHelperObject {
 	
 	private void CheckModel()
 	{
-		int num = GetPointsFromAllLevels();
+		int points = GetPointsFromAllLevels();
 		int index = 0;
 		for(int i = 0; i< limitForCases.Count; i++)
 		{
 			
-			if(num >= limitForCases[i])
+			if(points >= limitForCases[i])
 				index = i;
 				
 		}
