@@ -19,14 +19,14 @@ public class TextSize
 	
 	private void getSpace()
 	{
-		string str = textMesh.text;
+		string origStr = textMesh.text;
 		textMesh.text = "a";
-		float dist1 = renderer.bounds.size.x;
+		float aWidth = renderer.bounds.size.x;
 		textMesh.text = "a a";
-		float dist2 = renderer.bounds.size.x - (2*dist1);
-		dict.Add (' ', dist2);
-		dict.Add ('a', dist1);
-		textMesh.text = str;
+		float spaceWidth = renderer.bounds.size.x - (2*aWidth);
+		dict.Add (' ', spaceWidth);
+		dict.Add ('a', aWidth);
+		textMesh.text = origStr;
 	}
 	
 
