@@ -61,12 +61,12 @@ public class Ventilator_Push : BaseGameplayObject
             goTextPopUpOwner.GetComponent<TextMesh>().text = GetPowerMessage();
         }
 
-        GameObject[] array = GameObject.FindGameObjectsWithTag("paperball");
-        if (array.Length >= 1)
+        GameObject[] paperBalls = GameObject.FindGameObjectsWithTag("paperball");
+        if (paperBalls.Length >= 1)
         {
-            for (int counter = 0; counter < array.Length; counter++)
+            for (int counter = 0; counter < paperBalls.Length; counter++)
             {
-                array[array.Length - 1].GetComponent<PaperBall>().SetAdditionalForce(GetEffectForce());
+                paperBalls[paperBalls.Length - 1].GetComponent<PaperBall>().SetAdditionalForce(GetEffectForce());
             }
             return true;
         }
@@ -77,10 +77,7 @@ public class Ventilator_Push : BaseGameplayObject
 	
 	private string GetPowerMessage()
 	{
-		string temp = string.Empty;
-		
-		temp = GetEffectForce().magnitude.ToString();
-		return temp;
+		return GetEffectForce().magnitude.ToString();
 	}
 	
 	public void SetfPower(float t_fPower)
