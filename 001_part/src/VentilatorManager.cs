@@ -70,10 +70,7 @@ public class VentilatorManager : BaseGameplayObject
 		
 		foreach(fPowerShuffleValue item in shuffleValues)
 		{
-			int i_Size = item.Size;
-			float i_Value = item.Value;
-			
-			shuffleBag.Add(i_Value, i_Size);
+			shuffleBag.Add(item.Value, item.Size);
 		}
 	}
 	
