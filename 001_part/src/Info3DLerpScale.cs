@@ -50,10 +50,10 @@ public class Info3DLerpScale : BaseGUIReaderObject {
 	{
 		if(GetIsMeActive() && oldScale != 0)
 		{
-			ChangeMaterialByFloat(percentage);
+			ChangeScaleByFloat(percentage);
 		}
 	}
-	private void ChangeMaterialByFloat(float t)
+	private void ChangeScaleByFloat(float t)
 	{
 		newScale = oldScale * percentage;
 		Vector3 tmpScale = transform.localScale;
