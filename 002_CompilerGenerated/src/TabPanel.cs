@@ -66,13 +66,13 @@ public class TabPanel : Panel {
 			// Tabs stay hidden until setTabIndex selects them.
 			tab.getContainer().visible = false;
 
-			TabPanelState tsources = new TabPanelState();
-			tsources.contentPos.x = child.x;
-			tsources.contentPos.y = child.y;
+			TabPanelState tabState = new TabPanelState();
+			tabState.contentPos.x = child.x;
+			tabState.contentPos.y = child.y;
 
 			// Store them
 			tabs[id] = tab;
-			tabStates[id] = tsources;
+			tabStates[id] = tabState;
 
 			// Get rid of the original object, assumed to be a container
 			getContainer().addChild(clippingContainer);
