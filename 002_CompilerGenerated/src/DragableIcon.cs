@@ -83,16 +83,16 @@ public class DragableIcon : Widget {
 			this.y = m_StartPos.y;
 			m_RestoreContainer.addChild(this.getContainer());
 		} else {
-			DragEvent event2 = new DragEvent(DragEvent.DROP, true, true);
-			event2.acceptedTarget = m_ValidDropTarget;
-			event2.draggedSource = this;
+			DragEvent dropEvent = new DragEvent(DragEvent.DROP, true, true);
+			dropEvent.acceptedTarget = m_ValidDropTarget;
+			dropEvent.draggedSource = this;
 
-			dropTarget.fireEvent(event2);
+			dropTarget.fireEvent(dropEvent);
 
 			// A listener on the target can cancel the drop, and the icon then does not dispatch it
 			// again.
-			if (!event2.isCancelled())
-				dispatchEvent(event2);
+			if (!dropEvent.isCancelled())
+				dispatchEvent(dropEvent);
 		}
 
 		this.movieClip.alpha = 1f;
@@ -113,14 +113,14 @@ public class DragableIcon : Widget {
 		DisplayObject dropTarget = m_Btn.stage.getObjectUnderPoint(new Vector2(m_Btn.stage.stageMouseX, m_Btn.stage.stageMouseY));
 
 		if (dropTarget != null) {
-			DragEvent event2 = new DragEvent(DragEvent.QUERY, true, true);
-			event2.draggedSource = this;
-			dropTarget.fireEvent(event2);
-			m_ValidDropTarget = event2.acceptedTarget;
+			DragEvent queryEvent = new DragEvent(DragEvent.QUERY, true, true);
+			queryEvent.draggedSource = this;
+			dropTarget.fireEvent(queryEvent);
+			m_ValidDropTarget = queryEvent.acceptedTarget;
 
 			if (m_ValidDropTarget != null) {
 				this.movieClip.alpha = 1f;
-				OnQueryAccepted(event2);
+				OnQueryAccepted(queryEvent);
 			} else {
 				this.movieClip.alpha = 0.4f;
 				OnQueryAcceptCancelled();
