@@ -171,7 +171,7 @@ public class Widget : EventDispatcher {
         for (int i=0; i<m_Widgets.Count; i++) {
             // The first name match in this widget's own list wins; the content panel is searched
             // only after that.
-            if (m_Widgets[i].name != null && m_Widgets[i].name.CompareTo(name) == 0) return m_Widgets[i] as Widget;
+            if (m_Widgets[i].name != null && m_Widgets[i].name.CompareTo(name) == 0) return m_Widgets[i];
         }
 
         if (content != null && content != this) {
