@@ -134,7 +134,7 @@ public class Panel : Widget {
     panel.name = child.name + "(Panel)";
     panel.parent = this;
     panel.skin = skin;
-    panel.initFromMovieClip(child as MovieClip);
+    panel.initFromMovieClip(child);
 
     if (clippingContainer == null) {
       clippingContainer = new DisplayObjectContainer();
