@@ -13,7 +13,7 @@ namespace CompilerGenerated {
 		}
 		public void Invoke(pumpkin.events.CEvent e) {
 			// Throws InvalidCastException unless e is actually a MouseEvent.
-			listener.Invoke((pumpkin.events.MouseEvent)(object)e);
+			listener.Invoke((pumpkin.events.MouseEvent)e);
 		}
 		public static pumpkin.events.EventDispatcher.EventCallback Adapt(MouseEventListener from) {
 			// Each call makes a new adapter, so two callbacks adapted from one listener are
