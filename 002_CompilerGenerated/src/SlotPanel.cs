@@ -35,17 +35,17 @@ public class SlotPanel : Panel {
   public virtual void onSlotDrop(CEvent e) {
     var de = e as DragEvent;
     var s = de.acceptedTarget as DropSlot;
-    var i = de.draggedSource as DragableIcon;
+    var icon = de.draggedSource as DragableIcon;
     
-    i.x = s.x;
-    i.y = s.y;
+    icon.x = s.x;
+    icon.y = s.y;
     
-    getContainer().addChild(i.getContainer());
+    getContainer().addChild(icon.getContainer());
     
     if (s.parent == this) {
       int slotId = slots.IndexOf(s);
-      if (items.IndexOf(i) == -1) {
-        setItemIcon(slotId, i);
+      if (items.IndexOf(icon) == -1) {
+        setItemIcon(slotId, icon);
       }
     }
   }
@@ -53,13 +53,13 @@ public class SlotPanel : Panel {
   public virtual void onExistingItemDrop(CEvent e) {
     var de = e as DragEvent;
     var s = de.acceptedTarget as DropSlot;
-    var i = de.draggedSource as DragableIcon;
+    var icon = de.draggedSource as DragableIcon;
     
     if (s.parent == this) {
-      OnItemIconMoved(i, -1, -1);
+      OnItemIconMoved(icon, -1, -1);
     }else {
-      removeItemIcon(i);
-      OnItemIconRemoved(i);
+      removeItemIcon(icon);
+      OnItemIconRemoved(icon);
     }
   }
   
